@@ -1,0 +1,22 @@
+/*
+ * Pushes model changes to the CommonMsgItem view through Loom's main-thread queue, and destroys
+ * the GameObject when the model is deleted.
+ */
+using CoreFramework;
+using UnityEngine;
+
+public class CommonMsgItemController : Controller
+{
+    protected override void OnModelChanged(NotifyViewType type)
+    {
+        Loom.QueueOnMainThread(()=>
+            ViewInstance<CommonMsgItem>().UpdateView(model, type)
+        , 0);
+    }
+
+    protected override void OnModelDelete()
+    {
+        UnBindModel();
+        GameObject.Destroy(this.gameObject);
+    }
+}

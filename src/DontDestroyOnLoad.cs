@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// 要挂载DDOL的gameobject
+/// </summary>
+public class DontDestroyOnLoad : MonoBehaviour {
+	void Awake ()
+	{
+        DontDestroyOnLoad(gameObject);
+	}
+}

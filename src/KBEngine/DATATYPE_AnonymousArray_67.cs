@@ -1,0 +1,39 @@
+using System; 
+using System.Collections.Generic; 
+using System.Security.Cryptography; 
+
+namespace KBEngine
+{ 
+public class DATATYPE_AnonymousArray_67 : DATATYPE_BASE
+{ 
+	private DATATYPE_RANK_INFO itemType = new DATATYPE_RANK_INFO();
+
+	public DATATYPE_AnonymousArray_67() 
+	{ 
+	} 
+
+	public System.Collections.Generic.List<RANK_INFO > createFromStreamEx(MemoryStream stream) 
+	{ 
+		uint size = stream.readUint32();
+		 			System.Collections.Generic.List<RANK_INFO > datas = new System.Collections.Generic.List<RANK_INFO > (); 
+
+		while(size > 0)
+		{
+			--size;
+			datas.Add(itemType.createFromStreamEx(stream));
+		}
+		return datas;
+	} 
+
+	public void addToStreamEx(Bundle stream, System.Collections.Generic.List<RANK_INFO > v) 
+	{ 
+		stream.writeUint32((uint)v.Count);
+		for(int i=0; i<v.Count; ++i)
+		{
+			itemType.addToStreamEx(stream, v[i]);
+		}
+	} 
+	} 
+
+ 
+} 

@@ -1,0 +1,59 @@
+using System; 
+using System.Collections.Generic; 
+using System.Security.Cryptography; 
+
+namespace KBEngine
+{ 
+public class DATATYPE_CARD_INFOS_LIST : DATATYPE_BASE
+{ 
+	private DATATYPE__CARD_INFOS_LIST_values_ArrayType_ChildArray values_DataType = new DATATYPE__CARD_INFOS_LIST_values_ArrayType_ChildArray();
+
+	public DATATYPE_CARD_INFOS_LIST() 
+	{ 
+	} 
+
+	public CARD_INFOS_LIST createFromStreamEx(MemoryStream stream)
+	{
+		CARD_INFOS_LIST v = new CARD_INFOS_LIST();
+
+		v.values = values_DataType.createFromStreamEx(stream);
+		return v;
+	} 
+
+	public void addToStreamEx(Bundle stream, CARD_INFOS_LIST v)
+	{
+		values_DataType.addToStreamEx(stream, v.values);
+	} 
+
+	public class DATATYPE__CARD_INFOS_LIST_values_ArrayType_ChildArray : DATATYPE_BASE
+	{
+	
+		public DATATYPE__CARD_INFOS_LIST_values_ArrayType_ChildArray() 
+		{ 
+		} 
+
+		public List<ulong> createFromStreamEx(MemoryStream stream)
+		{
+			uint size = stream.readUint32();
+			List<ulong> datas = new List<ulong>();
+			while(size > 0)
+			{
+				--size;
+				datas.Add(stream.readUint64());
+			}
+			return datas;
+		} 
+
+		public void addToStreamEx(Bundle stream, List<ulong> v)
+		{
+			stream.writeUint32((uint)v.Count);
+			for(int i=0; i<v.Count; ++i)
+			{
+				stream.writeUint64(v[i]);
+			}
+		} 
+	} 
+	} 
+
+ 
+} 
