@@ -58,7 +58,7 @@ public class GuardianManager : MonoSingleton<GuardianManager>
                 if (GameService.state.farmState != FARM_STATE.NORMAL)
                 {
                     GuardianHarvestMsg msg = new GuardianHarvestMsg { paystr = "您雇佣的管家已经到期了", UUID = "0", isRead = 0 };
-                    GameService.state.cachedMessages.Add(msg);
+                    GameService.state.cachedMessages.Add<GuardianHarvestMsg>(msg);
                 }
                 else
                 {

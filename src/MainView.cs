@@ -467,10 +467,10 @@ public class MainView : UIViewController
 
         ClearKYTBItemModel();
         GameTool.InitLand();
-        KBEngine.Account.baseCall.Land.reqAllLandInfo();
+        KBEngine.Account.baseCall.Land.reqAllLandInfo(0);
 
         TMessage.Notify<ShowMainViewMsg>(null);
-        KBEngine.Account.baseCall.reqData();
+        KBEngine.Account.baseCall.reqData(0);
         MonoSingleton<TimerManager>.Instance.AddTimer<int>(1f, args =>
         {
             UICache.inFriendFarmToShaking = false;

@@ -579,7 +579,7 @@ namespace KBEngine
                         if ((int)GameService.state.farmState != 0)
                         {
                             ShowGuardianBubbleMsg msg = new ShowGuardianBubbleMsg { paystr = model.payload, UUID = model.Id.ToString(),isRead = 0 };
-                            GameService.state.cachedMessages.Add(msg);
+                            GameService.state.cachedMessages.Add<ShowGuardianBubbleMsg>(msg);
                             Debuger.Log("GuardianManager.hasBought=" + GuardianManager.friendModel.hasBought);
                         }
                         else

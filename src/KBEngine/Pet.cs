@@ -249,7 +249,7 @@ namespace KBEngine {
         public override void onAward(UInt32 arg1, UInt32 arg2) {
             Debuger.LogFormat( "onAward() type:{0} num:{1}" , arg1 , arg2 );
             var msg = new ECoinAwardAfterCapture() { count = GameTool.ChangeMonkeyValue( (int) arg1 , arg2 ) };
-            GameService.state.cachedMessages.Add( msg );
+            GameService.state.cachedMessages.Add<ECoinAwardAfterCapture>( msg );
         }
     }
 }

@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine (Input, GUI): no screen and no touch; the player presses keys through the
+// stand-in extra Input.SetKeyDown and sets Input.acceleration.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public class Gyroscope
+    {
+        public Quaternion attitude = Quaternion.identity;
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+
+        /// <summary>Stand-in extra: the key counts as pressed (down and held) until the next EndFrame.</summary>
+        public static void SetKeyDown(KeyCode key) => down.Add(key);
+        /// <summary>Stand-in extra: called at the end of each frame; clears the keys pressed for it.</summary>
+        public static void EndFrame() => down.Clear();
+
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKey(KeyCode key) => down.Contains(key);
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButton(int button) => false;
+        public static Vector3 mousePosition;
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => default;
+        /// <summary>Settable by the player (the phone's tilt).</summary>
+        public static Vector3 acceleration;
+        public static Gyroscope gyro { get; } = new Gyroscope();
+    }
+
+    public static class GUI
+    {
+        public static bool Button(Rect position, string text) => false;
+    }
+}
