@@ -14,9 +14,7 @@ namespace UnityEngine.UI
         public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return true; }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
@@ -27,7 +25,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         [SerializeField] float fill = 1;
@@ -49,9 +47,7 @@ namespace UnityEngine.UI
 
     public class ContentSizeFitter : UIBehaviour { }
 
-    public abstract class LayoutGroup : UIBehaviour { }
-
-    public class GridLayoutGroup : LayoutGroup
+    public class GridLayoutGroup : UIBehaviour
     {
         public Vector2 spacing;
         public int constraintCount = 2;

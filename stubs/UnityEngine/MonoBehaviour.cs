@@ -41,6 +41,8 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_On; // m_On: OnEnable sent and OnDisable not since
 
+        public static void print(object message) => Debug.Log(message);
+
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
 
         /// <summary>Starts the IEnumerator method of that name; StopCoroutine(name) stops it.</summary>

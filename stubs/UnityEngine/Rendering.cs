@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     public class Camera : Behaviour
     {
@@ -76,6 +76,19 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
+
+        // The sprite's rectangle in world units (pixels / pixelsPerUnit, scaled), placed by its pivot.
+        public Bounds bounds
+        {
+            get
+            {
+                if (!sprite) return new Bounds(transform.position, Vector3.zero);
+                var scale = transform.lossyScale;
+                var size = Vector3.Scale(new Vector3(sprite.rect.width, sprite.rect.height) / sprite.pixelsPerUnit, scale);
+                var offset = Vector3.Scale(new Vector3(sprite.rect.width / 2 - sprite.pivot.x, sprite.rect.height / 2 - sprite.pivot.y) / sprite.pixelsPerUnit, scale);
+                return new Bounds(transform.position + transform.rotation * offset, new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), 0));
+            }
+        }
     }
 
     public class MeshRenderer : Renderer { }
@@ -116,16 +129,23 @@ namespace UnityEngine
         public bool enabled = true;
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center, size = Vector3.one;
-    }
-
     public class Collider2D : Behaviour { }
 
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
+
+        // Whether the world point lies inside the polygon (even-odd rule, in the collider's local space).
+        public bool OverlapPoint(Vector2 point)
+        {
+            Vector2 p = transform.InverseTransformPoint(point);
+            bool inside = false;
+            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
+                if ((points[i].y > p.y) != (points[j].y > p.y)
+                    && p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
+                    inside = !inside;
+            return inside;
+        }
     }
 
     public class Rigidbody : Component { }
@@ -133,14 +153,14 @@ namespace UnityEngine
     public static class Physics
     {
         // The stand-in scene has no physics colliders, so nothing is ever hit.
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5) { hitInfo = default; return false; }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) => new RaycastHit[0];
     }
 
     public class AnimationState
     {
         public string name;
-        public float speed = 1, length = 1, time;
+        public float speed = 1, length = 1;
         public WrapMode wrapMode;
     }
 
@@ -163,14 +183,12 @@ namespace UnityEngine
 
         public bool Play(string name) { playing = this[name]; startTime = Time.time; return true; }
         public void CrossFade(string name) => Play(name);
-        public void Stop() => playing = null;
 
         public bool IsPlaying(string name)
         {
             if (playing == null || playing.name != name) return false;
             var mode = playing.wrapMode == WrapMode.Default ? wrapMode : playing.wrapMode;
-            return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever
-                || (Time.time - startTime) * Math.Abs(playing.speed) < playing.length;
+            return mode == WrapMode.Loop || (Time.time - startTime) * Math.Abs(playing.speed) < playing.length;
         }
     }
 
@@ -182,11 +200,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
-        public Color color = Color.white;
         public Texture mainTexture;
-        public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
+        public Material(Shader shader) { name = shader ? shader.name : ""; }
+        public Material(Material source) { mainTexture = source.mainTexture; name = source.name; }
     }
 
     // Textures keep their pixels (Color32, row by row from the bottom), so copies and rotations are real.
@@ -293,13 +309,12 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
-            new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
+            new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
     }
 
     public class TextAsset : Object

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public bool isDone { get; set; }
         public float progress { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class WWWForm
@@ -30,7 +29,6 @@ namespace UnityEngine
     // Fetches on construction; a file:// URL or a plain path is read from disk.
     public class WWW
     {
-        public readonly string url;
         public byte[] bytes { get; }
         public string error { get; }
         public bool isDone => true;
@@ -38,7 +36,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://") || !url.Contains("://"))
             {
                 string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;

@@ -1,0 +1,177 @@
+// Stand-in for the Unity player and the phone's screen: runs frames on the engine stand-in and carries out the
+// player's typed commands (click, type, key, wait, show, server, android, quit). The console program and the
+// tests drive the game through it.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Player
+{
+    public const string Help = "commands: click <name|path> | type <name|path> <text> | key <KeyCode> | wait <seconds> | show | " +
+        "server <Module.method> <JSON array> | server disconnect|kick <code>|down <true|false> | android static <key> <value> | android focus <true|false> | quit";
+
+    /// <summary>Starts the web stand-in and the entry scene, as the phone starts the app.</summary>
+    public static void Boot()
+    {
+        WebBackend.Start();
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.Entry);
+        Run(1f);
+    }
+
+    /// <summary>Runs game time forward, a frame at a time.</summary>
+    public static void Run(float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameStep));
+        for (int i = 0; i < frames && !Application.QuitRequested; i++) Engine.Step();
+    }
+
+    /// <summary>Carries out one typed command and returns what it shows; false when the command was quit.</summary>
+    public static bool Execute(string line, out string output)
+    {
+        output = "";
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return true;
+        string verb = Word(ref line);
+        switch (verb)
+        {
+            case "quit": return false;
+            case "wait": Run(float.Parse(line, CultureInfo.InvariantCulture)); break;
+            case "show": output = Show(); return true;
+            case "click": output = Click(line); break;
+            case "type":
+            {
+                string target = Word(ref line);
+                var field = Find<InputField>(target);
+                if (field == null) { output = "no input field " + target; break; }
+                field.text = line;
+                field.onEndEdit.Invoke(line);
+                break;
+            }
+            case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), line, true)); break;
+            case "server": output = Server(line); break;
+            case "android": output = Android(line); break;
+            default: output = Help; return true;
+        }
+        Run(0.1f);
+        return !Application.QuitRequested;
+    }
+
+    static string Server(string line)
+    {
+        string what = Word(ref line);
+        switch (what)
+        {
+            case "disconnect": GameServer.Disconnect(); return "";
+            case "kick": GameServer.Kick(ushort.Parse(line)); return "";
+            case "down": GameServer.Down = bool.Parse(line); return "";
+            default: GameServer.Reply(what, line.Length == 0 ? "[]" : line); return "";
+        }
+    }
+
+    static string Android(string line)
+    {
+        string what = Word(ref line);
+        if (what == "focus") { AndroidBridge.SendFocus(bool.Parse(line)); return ""; }
+        if (what != "static") return Help;
+        string key = Word(ref line);
+        AndroidBridge.Statics[key] = int.TryParse(line, out int n) ? n : (object)line;
+        return "";
+    }
+
+    static string Click(string target)
+    {
+        var go = FindObject(target, g => g.GetComponent<Selectable>() != null || g.GetComponent<IPointerClickHandler>() != null);
+        if (go == null) return "nothing to click named " + target;
+        var toggle = go.GetComponent<Toggle>();
+        var button = go.GetComponent<Button>();
+        if (toggle != null)
+        {
+            if (!toggle.interactable) return target + " is not interactable";
+            if (!(toggle.isOn && toggle.group != null && !toggle.group.allowSwitchOff)) toggle.isOn = !toggle.isOn;
+        }
+        else if (button != null)
+        {
+            if (!button.interactable) return target + " is not interactable";
+            button.onClick.Invoke();
+        }
+        var data = new PointerEventData(EventSystem.current);
+        foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+        foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+        return "";
+    }
+
+    /// <summary>The component T on the last shown object named <paramref name="target"/> (a name or the end of a path).</summary>
+    public static T Find<T>(string target) where T : Component
+    {
+        var go = FindObject(target, g => g.GetComponent<T>() != null);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    /// <summary>The last shown object whose name or path end is <paramref name="target"/> and that passes <paramref name="filter"/>.</summary>
+    public static GameObject FindObject(string target, Func<GameObject, bool> filter = null)
+    {
+        GameObject found = null;
+        foreach (var (go, path) in Shown())
+            if ((go.name == target || path == target || path.EndsWith("/" + target)) && (filter == null || filter(go))) found = go;
+        return found;
+    }
+
+    /// <summary>Every active object that is not inside a hidden view, with its path, in drawing order.</summary>
+    public static IEnumerable<(GameObject, string)> Shown()
+    {
+        var stack = new Stack<(Transform, string)>();
+        foreach (var root in Engine.RootObjects.Reverse()) if (root.activeSelf) stack.Push((root.transform, root.name));
+        while (stack.Count > 0)
+        {
+            var (t, path) = stack.Pop();
+            var view = t.GetComponent<UIViewController>();
+            if (view != null && !view.isShow && !(view is UIViewCollection)) continue;
+            yield return (t.gameObject, path);
+            for (int i = t.childCount - 1; i >= 0; i--)
+            {
+                var child = t.GetChild(i);
+                if (child.gameObject.activeSelf) stack.Push((child, path + "/" + child.name));
+            }
+        }
+    }
+
+    /// <summary>The active UI: each shown object with its text, sprite, toggle, input or slider state.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        foreach (var (go, path) in Shown())
+        {
+            var parts = new List<string>();
+            var input = go.GetComponent<InputField>();
+            if (input != null) parts.Add("input \"" + input.text + "\"");
+            var text = go.GetComponent<Text>();
+            if (text != null && input == null && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
+            var image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null) parts.Add(toggle.isOn ? "[x]" : "[ ]");
+            var slider = go.GetComponent<Slider>();
+            if (slider != null) parts.Add("slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+            var button = go.GetComponent<Button>();
+            if (button != null) parts.Add(button.interactable ? "button" : "button (off)");
+            if (parts.Count > 0) sb.Append(path).Append(": ").AppendLine(string.Join(" ", parts));
+        }
+        return sb.ToString();
+    }
+
+    static string Word(ref string line)
+    {
+        line = line.TrimStart();
+        int i = line.IndexOf(' ');
+        string word = i < 0 ? line : line.Substring(0, i);
+        line = i < 0 ? "" : line.Substring(i + 1).Trim();
+        return word;
+    }
+}
