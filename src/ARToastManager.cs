@@ -1,6 +1,6 @@
 using CoreFramework;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class ARToastManager : UIViewSingleton<ARToastManager>
 {

@@ -514,7 +514,7 @@ public class ARView : UIViewController
         AddListener<ECoinAwardAfterCapture>((msg) =>
         {
             Debuger.Log("addECoinMessage");
-            GameService.state.cachedMessages.Add(msg);
+            GameService.state.cachedMessages.Add<ECoinAwardAfterCapture>(msg);
         });
         AddListener<ShowOfflineMsg>(OnShowOfflineMsg);
         AddButtonListener(backBtn, OnBackPress);

@@ -97,7 +97,7 @@ public class FeedPetModel : Model, IComparable<FeedPetModel>
 
     public bool IsStrok()
     {
-        return !StrokS.Exists(x => x == UserInfo.instance.dbid) && (StrokS.Count < 10);
+        return !StrokS.Exists(x => x == (long)UserInfo.instance.dbid) && (StrokS.Count < 10);
     }
 
     //是否饥饿

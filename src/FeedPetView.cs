@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
+using static Utils;
 using CoreFramework;
 using System.Collections;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Utils;
+using static Utils;
 using CoreFramework;
 using System.Collections;
 

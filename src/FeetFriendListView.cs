@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 using DG.Tweening;
 using model;
 using KBEngine;

@@ -5,7 +5,7 @@
 using Assets.CoreScripts.Manager;
 using CoreFramework;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class FeetPet_shopController : Controller {
     protected override void OnModelChanged(NotifyViewType type) {

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using CoreFramework;
-using Model;
-using Utils;
+using static Utils;
 
 // 牧场的 2DUI管理器,管理每个小UI挂件
 public class FenceUIManager : MonoSingleton<FenceUIManager>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CoreFramework;
-using Utils;
+using static Utils;
 
 public class FriendListView : PageScrollMgr
 {

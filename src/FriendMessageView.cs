@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CoreFramework;
-using Utils;
+using static Utils;
 
 public class FriendMessageView : PageScrollMgr
 {

@@ -1,10 +1,9 @@
-using Debugger;
 using KBEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 public class FriendPromoteView : PageScrollMgr
 {

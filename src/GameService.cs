@@ -104,7 +104,7 @@ public class GameService : NetService {
                     null, -1, PROMPT_TYPE.landscape);
                 }
                 Debuger.Log("自动重连结束");
-            }, count: 8);
+            }, LoopCount: 8);
             StartCoroutine(autoReloginCoroutine);
 
             // Set after the coroutine starts, so onConnectionState reacts from here on.

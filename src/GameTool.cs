@@ -11,7 +11,7 @@ using System.Collections;
 using UnityEngine;
 using CoreFramework;
 using UnityEngine.Networking;
-using Utils;
+using static Utils;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Text.RegularExpressions;
@@ -919,7 +919,7 @@ public static List<ItemDesc> GetItemDescsByType()
     {
         // Enum.GetName returns null when no SpriteNameToPayType member has that value, so callers
         // get null for unknown pay types.
-        var result = Enum.GetName(typeof(SpriteNameToPayType), payType);
+        var result = Enum.GetName(typeof(ShopDetailView.SpriteNameToPayType), payType);
         return result;
     }
     public static string InsertFormat(string input, int interval, string value)

@@ -1,4 +1,3 @@
-using Debugger;
 using KBEngine;
 using System;
 using UnityEngine;

@@ -1,9 +1,8 @@
-using Debugger;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 public class GiveFriendSkinView : UIViewController
 {

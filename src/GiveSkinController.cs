@@ -4,7 +4,7 @@
  */
 using CoreFramework;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class GiveSkinController : Controller {
     PageScrollView _pageScrollView;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Utils;
+using static Utils;
 using UnityEngine;
 
 [Serializable]

@@ -7,7 +7,7 @@ public class LandEffectManager : MonoBehaviour
     public Utils.ObjPool<LandEffectView> effectObjPool;
     private void ShowEffect(ShowLandEffectMsg msg)
     {
-        Vector2 pos = MonoSingleton<LandManager>.Instance.GetCanvasPosByLandIndex(msg.landindex);
+        Vector2 pos = MonoSingleton<LandManager>.Instance.GetCanvasPosByLandIndex(msg.landindex, Vector2.zero);
         LandEffectView view = effectObjPool.GetElement();
         view.Init(pos, 200, msg.type, msg.count,()=> {
             effectObjPool.CacheToBackEnd(view);

@@ -72,7 +72,7 @@ public class LandManager : MonoSingleton<LandManager>
     public IEnumerator DelayUpdateSortingOrder()
     {
         yield return 0;
-        sortingLayerManager.UpdateOrders("land");
+        sortingLayerManager.UpdateOrders("land", 0);
         sortingLayerManager.elements.ForEach(obj =>
         {
             obj.GetComponent<LandView>().InitLandOrder();

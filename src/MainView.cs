@@ -1,5 +1,5 @@
 using CoreFramework;
-using Debuger;
+using static Debuger;
 using DG.Tweening;
 using KnowledgeItemModelConst;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using UnityEngine.UI.Extensions.Tweens;
-using Utils;
+using static Utils;
 using Yarn;
 
 public class MainView : UIViewController

@@ -561,3 +561,33 @@ public class GetServerTimeMsg : Int_Base_Msg { }
 public class SimServerTimePerSecMsg : Int_Base_Msg { }
 
 public class SimServerTimePreciselyMsg : Int_Base_Msg { }
+
+/// <summary>
+/// 消息界面: the message centre opened from the HUD.
+/// </summary>
+public class MessageView : UIViewControllerWithCloseBtn
+{
+    public void Show(ShowMessageViewMsg msg)
+    {
+        base.Show();
+    }
+
+    void Hide(HideMessageView msg)
+    {
+        base.Hide();
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        AddListener<ShowMessageViewMsg>(Show);
+        AddListener<HideMessageView>(Hide);
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        RemoveListener<ShowMessageViewMsg>(Show);
+        RemoveListener<HideMessageView>(Hide);
+    }
+}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using LuaFramework;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 public class PromptManager : MonoSingleton<PromptManager>
 {

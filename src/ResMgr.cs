@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using LuaFramework;
 using UnityEngine;
-using Utils;
+using static Utils;
 using Random = System.Random;
 
 public class ResMgr : MonoSingleton<ResMgr>

@@ -193,6 +193,7 @@ public class RoadPoint {
 
 [Serializable]
 public class WalkState {
+    public static readonly WalkState walk = new WalkState(), idle = new WalkState();
     public bool walk_nextState;
     public bool walk_arrived;
     public int fromRoad;

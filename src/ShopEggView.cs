@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// 商店的蛋界面

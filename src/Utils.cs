@@ -20,7 +20,6 @@ using System.Security.Cryptography;
 using System.Linq;
 using Debug = UnityEngine.Debug;
 using UnityEngine.SceneManagement;
-using Debuger = TESTTOOLS.Debuger;
 using UnityEngine.UI;
 using Object = System.Object;
 using TESTTOOLS;

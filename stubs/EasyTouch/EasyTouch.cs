@@ -12,6 +12,7 @@ namespace HedgehogTeam.EasyTouch
         public EasyTouch.EvtType type;
         public int touchCount;
         public float deltaPinch;
+        public Vector2 deltaPosition;
     }
 
     public static class EasyTouch

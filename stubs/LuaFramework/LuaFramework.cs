@@ -122,6 +122,7 @@ namespace LuaFramework
             var resourceManager = AppFacade.Instance.AddManager<ResourceManager>("ResourceManager");
             resourceManager._data = new Data();
             resourceManager._data.Init();
+            DontDestroyOnLoad(ResMgr.Instance.gameObject);
             ResMgr.Instance.InitBGSprites();
             SceneManager.LoadScene("main");
         }

@@ -86,10 +86,10 @@ public static class Player
 
     static string Click(string target)
     {
-        var go = FindObject(target, g => g.GetComponent<Selectable>() != null || g.GetComponent<IPointerClickHandler>() != null);
+        var go = FindObject(target, g => Get<Selectable>(g) != null || Get<IPointerClickHandler>(g) != null);
         if (go == null) return "nothing to click named " + target;
-        var toggle = go.GetComponent<Toggle>();
-        var button = go.GetComponent<Button>();
+        var toggle = Get<Toggle>(go);
+        var button = Get<Button>(go);
         if (toggle != null)
         {
             if (!toggle.interactable) return target + " is not interactable";
@@ -110,8 +110,8 @@ public static class Player
     /// <summary>The component T on the last shown object named <paramref name="target"/> (a name or the end of a path).</summary>
     public static T Find<T>(string target) where T : Component
     {
-        var go = FindObject(target, g => g.GetComponent<T>() != null);
-        return go == null ? null : go.GetComponent<T>();
+        var go = FindObject(target, g => Get<T>(g) != null);
+        return go == null ? null : Get<T>(go);
     }
 
     /// <summary>The last shown object whose name or path end is <paramref name="target"/> and that passes <paramref name="filter"/>.</summary>
@@ -131,7 +131,7 @@ public static class Player
         while (stack.Count > 0)
         {
             var (t, path) = stack.Pop();
-            var view = t.GetComponent<UIViewController>();
+            var view = Get<UIViewController>(t);
             if (view != null && !view.isShow && !(view is UIViewCollection)) continue;
             yield return (t.gameObject, path);
             for (int i = t.childCount - 1; i >= 0; i--)
@@ -149,22 +149,26 @@ public static class Player
         foreach (var (go, path) in Shown())
         {
             var parts = new List<string>();
-            var input = go.GetComponent<InputField>();
+            var input = Get<InputField>(go);
             if (input != null) parts.Add("input \"" + input.text + "\"");
-            var text = go.GetComponent<Text>();
+            var text = Get<Text>(go);
             if (text != null && input == null && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
-            var image = go.GetComponent<Image>();
+            var image = Get<Image>(go);
             if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
-            var toggle = go.GetComponent<Toggle>();
+            var toggle = Get<Toggle>(go);
             if (toggle != null) parts.Add(toggle.isOn ? "[x]" : "[ ]");
-            var slider = go.GetComponent<Slider>();
+            var slider = Get<Slider>(go);
             if (slider != null) parts.Add("slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
-            var button = go.GetComponent<Button>();
+            var button = Get<Button>(go);
             if (button != null) parts.Add(button.interactable ? "button" : "button (off)");
             if (parts.Count > 0) sb.Append(path).Append(": ").AppendLine(string.Join(" ", parts));
         }
         return sb.ToString();
     }
+
+    /// <summary>The component T of the object, if it has one (GetComponent on a placeholder would add it).</summary>
+    static T Get<T>(GameObject go) => go.GetComponents<T>().FirstOrDefault();
+    static T Get<T>(Transform t) => Get<T>(t.gameObject);
 
     static string Word(ref string line)
     {

@@ -27,7 +27,12 @@ public static class Scenes
             hot.SetActive(false);
         }, typeof(VersionManager));
         Place("EntryPromptManager", null, typeof(EntryPromptManager));
-        Place("TMPNoteVeiw", null, typeof(TMPNoteVeiw));
+        Place("TMPNoteVeiw", asset =>
+        {
+            // the note's text sits in a scroll view's content, as in the prefab
+            var note = asset.GetComponent<TMPNoteVeiw>();
+            note.announcementTxt.transform.SetParent(asset.transform.Find("Scroll View/Viewport/Content"));
+        }, typeof(TMPNoteVeiw));
     }
 
     /// <summary>The game scene.</summary>
@@ -42,7 +47,6 @@ public static class Scenes
         Place("roadPetRoot", asset => asset.tag = "roadPetRoot");
         Place("LandManager", null, typeof(LandManager), typeof(SortingLayerManager));
         Place("CanvasManager", null, typeof(CanvasManager));
-        Place("ResMgr", null, typeof(ResMgr));
         Place("PromptManager", null, typeof(PromptManager));
         Place("ToastManager", null, typeof(ToastManager));
         Place("ARToastManager", null, typeof(ARToastManager));

@@ -22,15 +22,16 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        // Each pressed key with the frame (Time.frameCount) it counts for.
+        static readonly Dictionary<KeyCode, int> down = new Dictionary<KeyCode, int>();
 
-        /// <summary>Stand-in extra: the key counts as pressed (down and held) until the next EndFrame.</summary>
-        public static void SetKeyDown(KeyCode key) => down.Add(key);
-        /// <summary>Stand-in extra: called at the end of each frame; clears the keys pressed for it.</summary>
+        /// <summary>Stand-in extra: the key counts as pressed (down and held) in the next frame only.</summary>
+        public static void SetKeyDown(KeyCode key) => down[key] = Time.frameCount + 1;
+        /// <summary>Stand-in extra: forgets the pressed keys (they also lapse by themselves after their frame).</summary>
         public static void EndFrame() => down.Clear();
 
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.TryGetValue(key, out int frame) && frame == Time.frameCount;
+        public static bool GetKey(KeyCode key) => GetKeyDown(key);
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButton(int button) => false;
         public static Vector3 mousePosition;

@@ -324,6 +324,7 @@ namespace UnityEngine
         public TextAsset(string text) { bytes = System.Text.Encoding.UTF8.GetBytes(text); }
         /// <summary>Stand-in extra: a text asset over a file's bytes (Resources.Load).</summary>
         public TextAsset(byte[] bytes) { this.bytes = bytes; }
+        public override string ToString() => text;
     }
 
     // Asset bundles hold no art here: every asset is in every bundle, and LuaFramework's ResourceManager stand-in

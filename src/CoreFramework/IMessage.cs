@@ -1,0 +1,9 @@
+/*
+ * Marker for what a command executes on.
+ */
+namespace CoreFramework
+{
+    public interface IMessage
+    {
+    }
+}
