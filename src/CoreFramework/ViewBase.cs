@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 namespace CoreFramework
 {
-    public class ViewBase : AbstractController
+    public abstract class ViewBase : AbstractController
     {
         public virtual void UpdateView(Model model, NotifyViewType type)
         {

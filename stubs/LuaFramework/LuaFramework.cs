@@ -63,6 +63,8 @@ namespace LuaFramework
             ["PromptView_portrait"] = "PromptView", ["guardian"] = "GuardianController",
         };
         static Dictionary<string, Type> behaviours;
+        /// <summary>Stand-in extra: what a prefab holds beyond its view (widgets placed in the prefab), by asset name.</summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabSetup = new Dictionary<string, Action<GameObject>>();
 
         readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
         readonly Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
@@ -87,7 +89,12 @@ namespace LuaFramework
 
         static UnityEngine.Object Create(Type type, string abName, string assetName)
         {
-            if (type == typeof(GameObject)) return GameObject.CreatePlaceholder(assetName, ComponentType(abName, assetName));
+            if (type == typeof(GameObject))
+            {
+                var go = GameObject.CreatePlaceholder(assetName, ComponentType(abName, assetName));
+                if (PrefabSetup.TryGetValue(assetName, out var setup)) setup(go);
+                return go;
+            }
             var texture = new Texture2D(1, 1) { name = assetName };
             if (type == typeof(Texture2D)) return texture;
             return Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));

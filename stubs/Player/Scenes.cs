@@ -12,6 +12,13 @@ public static class Scenes
 
     public static void Register()
     {
+        LuaFramework.ResourceManager.PrefabSetup["LoginView"] = asset => asset.AddComponent<LoginController>();
+        // the HUD's currency texts in the MainView prefab
+        LuaFramework.ResourceManager.PrefabSetup["MainView"] = asset =>
+        {
+            foreach (var name in new[] { "coins", "eCoins", "eggs", "atms", "diamonds", "yuan" })
+                asset.transform.Find(name).gameObject.AddComponent<EconomicText>().propertyName = name;
+        };
         SceneManager.RegisterScene(Entry, BuildEntry);
         SceneManager.RegisterScene(Game, BuildGame);
     }
@@ -53,6 +60,9 @@ public static class Scenes
         Place("EventSystem", null, typeof(EventSystem));
         Place("UI", asset =>
         {
+            var views = asset.GetComponent<ViewManager>();
+            UnityEngine.Object.DestroyImmediate(views.mainView.gameObject); // UiManager sets it
+            views.mainView = null;
             foreach (var root in new[] { "specific", "GlobalView", "basicView", "Canvas_overlay" }) asset.transform.Find(root);
         }, typeof(ViewManager), typeof(UiManager));
     }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -61,6 +62,7 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             if (m_Placeholder) Fill(c);
+            if (m_Placeholder) foreach (var partner in ViewsAskedFor(type)) if (Get(partner) == null) AddComponent(partner);
             if (c is MonoBehaviour b) Engine.Sync(b);
             return c;
         }
@@ -139,6 +141,31 @@ namespace UnityEngine
                 var child = transform.Find(f.Name).gameObject;
                 f.SetValue(c, ft == typeof(GameObject) ? child : child.GetComponent(ft));
             }
+        }
+
+        // A prefab carrying a controller carries the view its code asks for (ViewInstance<TView>()): the generic
+        // method instances that the type's own methods call, read from their IL.
+        static readonly Dictionary<Type, List<Type>> viewsAskedFor = new Dictionary<Type, List<Type>>();
+        static List<Type> ViewsAskedFor(Type type)
+        {
+            if (viewsAskedFor.TryGetValue(type, out var views)) return views;
+            views = new List<Type>();
+            foreach (var m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                var il = m.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
+                for (int i = 0; i + 4 < il.Length; i++)
+                {
+                    if (il[i] != 0x28 && il[i] != 0x6F) continue; // call, callvirt
+                    try
+                    {
+                        var called = type.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1), type.GetGenericArguments(), null);
+                        if (called.Name == "ViewInstance" && called.IsGenericMethod && !views.Contains(called.GetGenericArguments()[0]))
+                            views.Add(called.GetGenericArguments()[0]);
+                    }
+                    catch (Exception) { }
+                }
+            }
+            return viewsAskedFor[type] = views;
         }
 
         bool Carries(Type type)
