@@ -132,7 +132,7 @@ public static class Player
         {
             var (t, path) = stack.Pop();
             var view = Get<UIViewController>(t);
-            if (view != null && !view.isShow && !(view is UIViewCollection)) continue;
+            if (view != null && !view.isShow && ViewManager.instance != null && ViewManager.instance._Collection.Contains(view)) continue;
             yield return (t.gameObject, path);
             for (int i = t.childCount - 1; i >= 0; i--)
             {

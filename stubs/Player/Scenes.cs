@@ -39,6 +39,10 @@ public static class Scenes
             // the note's text sits in a scroll view's content, as in the prefab
             var note = asset.GetComponent<TMPNoteVeiw>();
             note.announcementTxt.transform.SetParent(asset.transform.Find("Scroll View/Viewport/Content"));
+            note.BtnUrl.transform.Find("Text");
+            var area = asset.AddComponent<TestTextArea>(); // places the note's link button over the URL in its text
+            UnityEngine.Object.DestroyImmediate(area.textComp.gameObject);
+            area.textComp = note.announcementTxt;
         }, typeof(TMPNoteVeiw));
     }
 

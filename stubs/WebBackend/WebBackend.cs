@@ -13,10 +13,10 @@ using UnityEngine;
 
 public static class WebBackend
 {
-    /// <summary>GetVar's serverEnable: false makes the client show the stop prompt.</summary>
-    public static bool ServerEnabled = true;
-    /// <summary>GetVar's version; Start sets it to Resources/config's version unless set before.</summary>
-    public static string Version;
+    /// <summary>GetVar's serverEnable (GAME_WEB_SERVER_ENABLED): false makes the client show the stop prompt.</summary>
+    public static bool ServerEnabled = Environment.GetEnvironmentVariable("GAME_WEB_SERVER_ENABLED") != "false";
+    /// <summary>GetVar's version (GAME_WEB_VERSION); Start sets it to Resources/config's version unless set before.</summary>
+    public static string Version = Environment.GetEnvironmentVariable("GAME_WEB_VERSION");
     /// <summary>The last SMS code sent.</summary>
     public static string LastCode;
     /// <summary>Registered accounts: phone → password.</summary>

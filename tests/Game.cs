@@ -1,0 +1,46 @@
+// Test helper: starts the game from the entry scene as the player does and drives it with the player's typed commands.
+using System.IO;
+using System.Linq;
+using CoreFramework;
+using UnityEngine;
+
+static class Game
+{
+    /// <summary>A fresh start: the engine, the saved data, the models and the server's log cleared, then the entry scene.</summary>
+    public static void Start(bool keepData = false)
+    {
+        Engine.Reset();
+        Model.DeleteAll();
+        if (!keepData)
+        {
+            PlayerPrefs.DeleteAll();
+            File.Delete(CONST.USER_FILE_PATH);
+        }
+        Application.QuitRequested = false;
+        GameServer.Received.Clear();
+        GameServer.Down = false;
+        WebBackend.ServerEnabled = true;
+        WebBackend.Version = Gconfig.instance["version"].ToString();
+        Player.Boot();
+    }
+
+    /// <summary>Carries out typed commands, one a line; returns the last one's output.</summary>
+    public static string Do(params string[] lines)
+    {
+        string output = "";
+        foreach (var line in lines) Player.Execute(line, out output);
+        return output;
+    }
+
+    /// <summary>What the screen shows (the player's show command).</summary>
+    public static string Screen => Player.Show();
+
+    public static bool Sent(string call) => GameServer.Received.Any(c => c.ToString() == call);
+
+    /// <summary>Logs in with a registered account through the login screen.</summary>
+    public static void Login(string account = "13800000001", string password = "abc123")
+    {
+        GameServer.RegisterAccount(account, password);
+        Do("type account " + account, "type passWord " + password, "click loginBtn", "wait 0.5");
+    }
+}
