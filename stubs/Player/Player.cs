@@ -155,12 +155,15 @@ public static class Player
             if (text != null && input == null && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
             var image = Get<Image>(go);
             if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
+            var sprite = Get<SpriteRenderer>(go);
+            if (sprite != null && sprite.sprite != null) parts.Add("sprite " + sprite.sprite.name);
             var toggle = Get<Toggle>(go);
             if (toggle != null) parts.Add(toggle.isOn ? "[x]" : "[ ]");
             var slider = Get<Slider>(go);
             if (slider != null) parts.Add("slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             var button = Get<Button>(go);
             if (button != null) parts.Add(button.interactable ? "button" : "button (off)");
+            else if (Get<IPointerClickHandler>(go) != null) parts.Add("clickable");
             if (parts.Count > 0) sb.Append(path).Append(": ").AppendLine(string.Join(" ", parts));
         }
         return sb.ToString();
