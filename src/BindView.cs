@@ -122,6 +122,7 @@ public class BindView : UIViewControllerWithCloseBtn
 
     void BackLogin(BackLoginMsg msg)
     {
+        if (!isShow) return;
         Hide();
         transform.parent.SetActive(false);
 

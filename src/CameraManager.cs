@@ -77,6 +77,7 @@ public partial class CameraManager : MonoSingleton<CameraManager>
         EasyTouch.On_PinchIn += OnPinchIn;
         EasyTouch.On_PinchOut += OnPinchOut;
         EasyTouch.On_SwipeEnd += MoveCamEnd;
+        EasyTouch.On_PinchEnd += OnPinchEnd;
         othographicSize = OTHOGRAPHIC_SIZE_DEFAULT;
         Debuger.LogFormat("defaultWidth:{0} defaultHeight:{1} othographic:{2} SCREEN_RATIO:{3}  spriteHeight:{4}",SCREEN_WIDTH,SCREEN_HEIGHT,othographicSize,SCREEN_RATIO,BG_SPRITE_WIDTH / SCREEN_RATIO);
     }
@@ -85,6 +86,7 @@ public partial class CameraManager : MonoSingleton<CameraManager>
         EasyTouch.On_PinchIn -= OnPinchIn;
         EasyTouch.On_PinchOut -= OnPinchOut;
         EasyTouch.On_SwipeEnd -= MoveCamEnd;
+        EasyTouch.On_PinchEnd -= OnPinchEnd;
     }
     void Update()
     {
@@ -121,7 +123,7 @@ public partial class CameraManager : MonoSingleton<CameraManager>
             MoveCam(g);
         }
     }
-    void OnPinchEnd()
+    void OnPinchEnd(Gesture gesture)
     {
         isScaleCam = false;
         IsMoveCamera = false;

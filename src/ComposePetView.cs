@@ -109,6 +109,7 @@ public class ComposePetView : UIViewController
         {
             isCanCompose = false;
         }
+        for (int i = 0; i < this.petItem.Length; i++) petItem[i].UpdateShow();
         WeatherShowCanNotComposeBtn();
         Show();
     }

@@ -1056,14 +1056,16 @@ public static List<ItemDesc> GetItemDescsByType()
     public static void ReqRank(bool isUpdate = true)
     {
         Debuger.Log("开始时间="+DateTime.Now);
-        // The player's own weekly and total entries are requested for all three categories on
+        // The player's own weekly and total entries are requested for all four categories on
         // every call, whatever isUpdate is.
         Account.baseCall.reqWeekself("Diamond");
         Account.baseCall.reqWeekself("Pet");
         Account.baseCall.reqWeekself("Eglod");
+        Account.baseCall.reqWeekself("Money");
         Account.baseCall.reqTotalself("Diamond");
         Account.baseCall.reqTotalself("Pet");
         Account.baseCall.reqTotalself("Eglod");
+        Account.baseCall.reqTotalself("Money");
         if (isUpdate)
         {
             // Cached rows with a rankMyWeek of 0 are dropped from all four rank stores before the
@@ -1089,9 +1091,11 @@ public static List<ItemDesc> GetItemDescsByType()
             Account.baseCall.reqTotalRank("Diamond");
             Account.baseCall.reqTotalRank("Pet");
             Account.baseCall.reqTotalRank("Eglod");
+            Account.baseCall.reqTotalRank("Money");
             Account.baseCall.reqWeekRank("Diamond");
             Account.baseCall.reqWeekRank("Pet");
             Account.baseCall.reqWeekRank("Eglod");
+            Account.baseCall.reqWeekRank("Money");
         }
     }
     /// <summary>

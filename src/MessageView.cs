@@ -563,13 +563,31 @@ public class SimServerTimePerSecMsg : Int_Base_Msg { }
 public class SimServerTimePreciselyMsg : Int_Base_Msg { }
 
 /// <summary>
-/// 消息界面: the message centre opened from the HUD.
+/// 消息界面: the message centre opened from the HUD. Three tabs: common messages (logs, shake and steal
+/// invites), consume logs and mail rewards; each tab's unread count comes from the server.
 /// </summary>
 public class MessageView : UIViewControllerWithCloseBtn
 {
+    public UnityEngine.UI.Toggle commonTgl, consumeTgl, giftTgl;
+    public UnityEngine.UI.Text commonNumText, consumeNumText, giftNumText;
+    public UnityEngine.Transform commonRoot, consumeRoot, giftRoot;
+    public UnityEngine.GameObject commonMsgItemPref, activeMsgItemPref, awardBoxItemPref;
+    public UnityEngine.GameObject noGiftTip;
+
+    public override void InitUi()
+    {
+        PushMessage.All.ForEach(AddItem);
+        foreach (var type in new[] { "普通消息", "消费记录", "邮箱奖励" })
+            KBEngine.Account.baseCall.Friends.reqAllSysMessage(type);
+        ShowNum(null);
+        UpdateBoxItem(null);
+    }
+
     public void Show(ShowMessageViewMsg msg)
     {
         base.Show();
+        if (commonTgl.isOn) TabChanged(true);
+        else commonTgl.isOn = true;
     }
 
     void Hide(HideMessageView msg)
@@ -577,11 +595,59 @@ public class MessageView : UIViewControllerWithCloseBtn
         base.Hide();
     }
 
+    //新消息: 按类型放入对应标签页
+    void AddItem(PushMessage model)
+    {
+        UnityEngine.Transform root = model.pushType == PushType.consume ? consumeRoot : model.pushType == PushType.gift ? giftRoot : commonRoot;
+        if (model.pushType == PushType.guardian) return;
+        bool isActive = model.pushType == PushType.shake || model.pushType == PushType.stole;
+        var item = Instantiate(isActive ? activeMsgItemPref : model.pushType == PushType.gift ? awardBoxItemPref : commonMsgItemPref, root);
+        item.transform.SetAsFirstSibling();
+        Controller controller = isActive ? item.GetComponent<ActiveMsgItemController>() : model.pushType == PushType.gift ? (Controller)item.GetComponent<AwardBoxController>() : item.GetComponent<CommonMsgItemController>();
+        controller.BindModel(model);
+        model.NotifyChange(isActive || model.pushType == PushType.gift ? NotifyViewType.show : NotifyViewType.afterInit);
+        if (model.pushType == PushType.gift) model.NotifyChange(NotifyViewType.sort);
+        UpdateBoxItem(null);
+    }
+
+    void UpdateItem(UpdateMessageViewMsg msg)
+    {
+        AddItem(msg.model);
+    }
+
+    //切换标签页, 通知服务器该类消息已读
+    void TabChanged(bool isOn)
+    {
+        if (!isOn) return;
+        commonRoot.gameObject.SetActive(commonTgl.isOn);
+        consumeRoot.gameObject.SetActive(consumeTgl.isOn);
+        giftRoot.gameObject.SetActive(giftTgl.isOn);
+        KBEngine.Account.baseCall.Friends.reqReadMessage(commonTgl.isOn ? "普通消息" : consumeTgl.isOn ? "消费记录" : "邮箱奖励");
+    }
+
+    void ShowNum(InitMsgNum msg)
+    {
+        commonNumText.text = UICache.msgComonCount > 0 ? UICache.msgComonCount.ToString() : string.Empty;
+        consumeNumText.text = UICache.msgConSCount > 0 ? UICache.msgConSCount.ToString() : string.Empty;
+        giftNumText.text = UICache.msgGiftCount > 0 ? UICache.msgGiftCount.ToString() : string.Empty;
+    }
+
+    void UpdateBoxItem(UpdateBoxItemView msg)
+    {
+        noGiftTip.SetActive(PushMessage.AllType(PushType.gift).Count == 0);
+    }
+
     protected override void OnEnable()
     {
         base.OnEnable();
         AddListener<ShowMessageViewMsg>(Show);
         AddListener<HideMessageView>(Hide);
+        AddListener<UpdateMessageViewMsg>(UpdateItem);
+        AddListener<InitMsgNum>(ShowNum);
+        AddListener<UpdateBoxItemView>(UpdateBoxItem);
+        commonTgl.onValueChanged.AddListener(TabChanged);
+        consumeTgl.onValueChanged.AddListener(TabChanged);
+        giftTgl.onValueChanged.AddListener(TabChanged);
     }
 
     protected override void OnDisable()
@@ -589,5 +655,11 @@ public class MessageView : UIViewControllerWithCloseBtn
         base.OnDisable();
         RemoveListener<ShowMessageViewMsg>(Show);
         RemoveListener<HideMessageView>(Hide);
+        RemoveListener<UpdateMessageViewMsg>(UpdateItem);
+        RemoveListener<InitMsgNum>(ShowNum);
+        RemoveListener<UpdateBoxItemView>(UpdateBoxItem);
+        commonTgl.onValueChanged.RemoveListener(TabChanged);
+        consumeTgl.onValueChanged.RemoveListener(TabChanged);
+        giftTgl.onValueChanged.RemoveListener(TabChanged);
     }
 }

@@ -100,6 +100,8 @@ public class RankManItem : UIView
                     return model.rankMyWeek == RankMyWeek.all;
                 });
                 return petmodels[index];
+            case RankDefaultTab.coin:
+                return RankModel.All<RankCoinModel>(init.rankTypeTab).FindAll(model => model.rankMyWeek == RankMyWeek.all)[index];
             case RankDefaultTab.ecoin:
                 List<RankEcoinModel> ecoinmodels = RankModel.All<RankEcoinModel>(init.rankTypeTab).FindAll(model =>
                 {

@@ -83,7 +83,6 @@ public class ProductSkinItem : UIViewController
 
     private void btn_skinClick()
     {
-        UserInfo.instance.skin = skinItemModel.itemId;
         Account.baseCall.bags.reqUseItem(skinItemModel.uuid, 1);
     }
     protected override void OnEnable()

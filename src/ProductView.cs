@@ -397,7 +397,7 @@ public class ProductView : UIViewController
                     Debuger.Log("买皮肤弹窗:" + Time.time);
                     MonoSingleton<PromptManager>.Instance.Show(ConverSionSkin(practical, productModel.Name), () =>
                     {
-                        if (moneyNum < productModel.Value)
+                        if (moneyNum < practical)
                         {
                             UIViewSingleton<ToastManager>.Instance.ShowFormat("钻石不足，请及时充值");
                             Invoke("GotoDimView", 0.0f);

@@ -289,7 +289,7 @@ public class PushMessage : Model{
 
     public string ToJson()
     {
-        return ToJson();
+        return UnityEngine.JsonUtility.ToJson(this);
     }
     #endregion
 

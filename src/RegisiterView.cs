@@ -80,6 +80,7 @@ public class RegisiterView : UIViewController
         pwdInput.text = String.Empty;
         pwdConfirmInput.text = String.Empty;
         smsVerifyCodeInput.text = String.Empty;
+        FirstRoot.SetActive(true);
         NextRoot.SetActive(false);
         transform.SetAsLastSibling();
         

@@ -259,5 +259,6 @@ public class SawPanel : UIViewController
     public  void Hide()
     {
         content.SetActive(false);
+        isShow = false;
     }
 }

@@ -358,6 +358,7 @@ public class ShopDetailView : UIViewControllerWithCloseBtn
             if (info.Desc.Length <= 10)
             {
                 productInfoText3.text = info.Desc;
+                productInfoText4.text = " ";
             }
             else
             {
@@ -391,6 +392,7 @@ public class ShopDetailView : UIViewControllerWithCloseBtn
 			if (info.Desc.Length <= 10)
 			{
 				productInfoText3.text = info.Desc;
+				productInfoText4.text = " ";
 			}
 			else
 			{

@@ -184,6 +184,7 @@ public class ShopView : UIViewControllerWithCloseBtn
         });
 
 
+        Updatelist(propsProducts, PropsProD_objPool);
         Debug.Log("asd:" + ProductModel.All.Count);
         Debug.Log("skinProducts.count=" + skinProducts.Count);
         skinProducts.ForEach((ProductDesc pInfo) =>
@@ -402,7 +403,7 @@ public class ShopView : UIViewControllerWithCloseBtn
                         UIViewSingleton<ToastManager>.Instance.ShowFormat("兑换成功, 获得{0}游戏币", UICache.buyProductNumber);
                         Debuger.Log("最新金币数目" + UserInfo.instance.coins);
                         break;
-                    case 110:
+                    case 6001:
                         UIViewSingleton<ToastManager>.Instance.ShowFormat("购买成功, 获得{0}条凤凰链", UICache.buyProductNumber);
                         break;
                 }

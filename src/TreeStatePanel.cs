@@ -76,7 +76,7 @@ public class TreeStatePanel : UIViewController
 
                 witherContent.SetActive(false);
             }
-    
+            isShow = true;
         }
     }
 
@@ -173,6 +173,7 @@ public class TreeStatePanel : UIViewController
     {
         content.SetActive(false);
         witherContent.SetActive(false);
+        isShow = false;
     }
     protected override void OnEnable()
     {

@@ -1,6 +1,8 @@
 // Test helper: starts the game from the entry scene as the player does and drives it with the player's typed commands.
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CoreFramework;
 using UnityEngine;
 
@@ -11,6 +13,10 @@ static class Game
     {
         Engine.Reset();
         Model.DeleteAll();
+        // the UI's static state as at a program start
+        foreach (var f in typeof(UICache).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        typeof(UICache).TypeInitializer.Invoke(null, null);
         if (!keepData)
         {
             PlayerPrefs.DeleteAll();

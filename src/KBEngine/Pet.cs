@@ -96,6 +96,8 @@ namespace KBEngine {
             Debuger.LogFormat( "arg1={0},arg2={1}" , arg1 , arg2 );
             if ( arg1 == "成功" )
                 TMessage.Notify( (UpdateShowPetViewMsg)null );
+            else
+                ComposePetView.isComposePet = true;
         }
 
         public override void onPetHarvest(PET_INFO arg1) {

@@ -50,9 +50,9 @@ namespace KBEngine {
                 arg4.ForEach( x => {
                     Debuger.LogFormat( "awardItem={0},awardnum={1}" , x.ItemType , x.ItemNum );
                 } );
-                TMessage.Notify( (GetTaskAwardInfoMsg)null );
                 WishTreeModel.aWARD_INFOs = arg4;
                 WishTreeModel.AwardId = (int) arg3;
+                TMessage.Notify( (GetTaskAwardInfoMsg)null );
             }
 
         }
@@ -69,6 +69,13 @@ namespace KBEngine {
         public override void onTaskList(List<TASK_INFO> arg1) {
             Debuger.Log( "onTaskList=" + arg1.Count );
             arg1.ForEach( info => {
+                if ( info.TaskType == 1u || info.TaskType == 2u ) {//分享和公众号活动
+                    ActivityModel activity = ActivityModel.All.Find( x => x.type == info.TaskType );
+                    if ( activity == null )
+                        new ActivityModel( (int) info.TaskType , (int) info.FinishNum , (int) info.CanAward , (int) info.Endtime );
+                    else
+                        activity.Refresh( info );
+                }
                 if(info.TaskType == 3u ) {
                     Debuger.LogFormat( "finshNum={0},CanAward={1}" , info.FinishNum , info.CanAward );
                     WishTreeModel.payLottoNum = (int)info.FinishNum;

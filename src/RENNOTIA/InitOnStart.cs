@@ -49,8 +49,7 @@ namespace RENNOTIA
 
 
         /// <summary>
-        /// For example, models with rankMyWeek values 0, 2 and 0 give a count of 2. Any category
-        /// other than dim, pet or ecoin gives 0, so the list shows no cells.
+        /// For example, models with rankMyWeek values 0, 2 and 0 give a count of 2.
         /// </summary>
         int GetModelCount()
         {
@@ -60,6 +59,8 @@ namespace RENNOTIA
                     return RankModel.All<RankDimModel>(rankTypeTab).FindAll((model) => { if (model.rankMyWeek == 0) return true; return false; }).Count;
                 case RankDefaultTab.pet:
                     return RankModel.All<RankPetModel>(rankTypeTab).FindAll((model) => { if (model.rankMyWeek == 0) return true; return false; }).Count;
+                case RankDefaultTab.coin:
+                    return RankModel.All<RankCoinModel>(rankTypeTab).FindAll((model) => { if (model.rankMyWeek == 0) return true; return false; }).Count;
                 case RankDefaultTab.ecoin:
                     return RankModel.All<RankEcoinModel>(rankTypeTab).FindAll((model) => { if (model.rankMyWeek == 0) return true; return false; }).Count;
             }

@@ -97,7 +97,9 @@ namespace LuaFramework
             }
             var texture = new Texture2D(1, 1) { name = assetName };
             if (type == typeof(Texture2D)) return texture;
-            return Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+            var sprite = Sprite.Create(texture, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+            sprite.name = assetName;
+            return sprite;
         }
 
         /// <summary>The MonoBehaviour (global namespace first) named after the asset; pet models carry PetController.</summary>

@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Player
 {
     public const string Help = "commands: click <name|path> | type <name|path> <text> | key <KeyCode> | wait <seconds> | show | " +
-        "server <Module.method> <JSON array> | server disconnect|kick <code>|down <true|false> | android static <key> <value> | android focus <true|false> | quit";
+        "server <Module.method> <JSON array> | server disconnect|kick <code>|down <true|false> | android static <key> <value> | android focus <true|false> | touch swipe <dx> <dy> | touch pinch <delta> | quit";
 
     /// <summary>Starts the web stand-in and the entry scene, as the phone starts the app.</summary>
     public static void Boot()
@@ -38,25 +38,34 @@ public static class Player
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
         string verb = Word(ref line);
-        switch (verb)
+        try
         {
-            case "quit": return false;
-            case "wait": Run(float.Parse(line, CultureInfo.InvariantCulture)); break;
-            case "show": output = Show(); return true;
-            case "click": output = Click(line); break;
-            case "type":
+            switch (verb)
             {
-                string target = Word(ref line);
-                var field = Find<InputField>(target);
-                if (field == null) { output = "no input field " + target; break; }
-                field.text = line;
-                field.onEndEdit.Invoke(line);
-                break;
+                case "quit": return false;
+                case "wait": Run(float.Parse(line, CultureInfo.InvariantCulture)); break;
+                case "show": output = Show(); return true;
+                case "click": output = Click(line); break;
+                case "type":
+                {
+                    string target = Word(ref line);
+                    var field = Find<InputField>(target);
+                    if (field == null) { output = "no input field " + target; break; }
+                    field.text = line;
+                    field.onEndEdit.Invoke(line);
+                    break;
+                }
+                case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), line, true)); break;
+                case "server": output = Server(line); break;
+                case "android": output = Android(line); break;
+                case "touch": output = Touch(line); break;
+                default: output = Help; return true;
             }
-            case "key": Input.SetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), line, true)); break;
-            case "server": output = Server(line); break;
-            case "android": output = Android(line); break;
-            default: output = Help; return true;
+        }
+        catch (Exception e) // as in Unity, an exception in a handler is logged and the game goes on
+        {
+            Debug.LogException(e);
+            output = "error: " + e.Message;
         }
         Run(0.1f);
         return !Application.QuitRequested;
@@ -72,6 +81,18 @@ public static class Player
             case "down": GameServer.Down = bool.Parse(line); return "";
             default: GameServer.Reply(what, line.Length == 0 ? "[]" : line); return "";
         }
+    }
+
+    // touch swipe <dx> <dy> | touch pinch <delta>: one finger swiping by (dx, dy) pixels for a frame; two fingers
+    // moving apart (delta > 0) or together (delta < 0)
+    static string Touch(string line)
+    {
+        string what = Word(ref line);
+        var n = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+        if (what == "swipe" && n.Length == 2) HedgehogTeam.EasyTouch.EasyTouch.Swipe(new Vector2(n[0], n[1]), Engine.Step);
+        else if (what == "pinch" && n.Length == 1) HedgehogTeam.EasyTouch.EasyTouch.Pinch(n[0]);
+        else return Help;
+        return "";
     }
 
     static string Android(string line)
@@ -114,12 +135,19 @@ public static class Player
         return go == null ? null : Get<T>(go);
     }
 
-    /// <summary>The last shown object whose name or path end is <paramref name="target"/> and that passes <paramref name="filter"/>.</summary>
+    /// <summary>The last shown object whose name or path end is <paramref name="target"/> and that passes <paramref name="filter"/>;
+    /// <c>target#N</c> is the N-th such object in drawing order (e.g. the second of a list's alike rows).</summary>
     public static GameObject FindObject(string target, Func<GameObject, bool> filter = null)
     {
+        int hash = target.LastIndexOf('#'), nth = 0;
+        if (hash > 0 && int.TryParse(target.Substring(hash + 1), out nth)) target = target.Substring(0, hash);
         GameObject found = null;
         foreach (var (go, path) in Shown())
-            if ((go.name == target || path == target || path.EndsWith("/" + target)) && (filter == null || filter(go))) found = go;
+            if ((go.name == target || path == target || path.EndsWith("/" + target)) && (filter == null || filter(go)))
+            {
+                found = go;
+                if (--nth == 0) break;
+            }
         return found;
     }
 

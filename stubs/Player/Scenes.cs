@@ -1,6 +1,7 @@
 // Stand-in for the project's two Unity scenes: builds their root objects, in wake order, as the scenes hold them.
 // Scene objects are placeholders (DESIGN.md), so their serialized references are filled with blank children.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -13,13 +14,48 @@ public static class Scenes
     public static void Register()
     {
         LuaFramework.ResourceManager.PrefabSetup["LoginView"] = asset => asset.AddComponent<LoginController>();
+        // the register screen's two pages: each page's widgets inside its root
+        LuaFramework.ResourceManager.PrefabSetup["RegisterView"] = asset =>
+        {
+            foreach (var name in new[] { "accInput", "pwdInput", "pwdConfirmInput", "smsVerifyCodeInput", "SendBtn", "SendTxt", "NextBtn", "firstBackBtn", "protocolTgl" })
+                asset.transform.Find(name).SetParent(asset.transform.Find("FirstRoot"));
+            foreach (var name in new[] { "PayPassIpt", "PayConfirmPasswordIpt", "NextBackBtn", "RegisiterBtn" })
+                asset.transform.Find(name).SetParent(asset.transform.Find("NextRoot"));
+        };
         // the HUD's currency texts in the MainView prefab
         LuaFramework.ResourceManager.PrefabSetup["MainView"] = asset =>
         {
             foreach (var name in new[] { "coins", "eCoins", "eggs", "atms", "diamonds", "yuan" })
                 asset.transform.Find(name).gameObject.AddComponent<EconomicText>().propertyName = name;
+            var hud = asset.GetComponent<MainView>(); // the red dots' art
+            foreach (var dot in new[] { hud.NoticeImag, hud.WishImag }) dot.sprite = new Sprite { name = "redDot" };
+            hud.MsgNumText.transform.SetParent(hud.MsgImage.transform); // the unread count sits in its red dot
+            // the friend farm's buttons sit under its root, shown on a friend's farm only
+            foreach (var b in new Component[] { hud.goHomeBtn, hud.stoleAllBtn }) b.transform.SetParent(hud.friendFarmRoot.transform);
         };
-        // the friend panel: its three tab toggles in one group, and each page's scroll list with its item prefab
+        // the notice panel: the list under noticeRoot; the detail's texts and its buttons under detailsRoot and
+        // BtnRoot, both hidden at first; the list item prefab with its three type labels
+        LuaFramework.ResourceManager.PrefabSetup["NoticeView"] = asset =>
+        {
+            var view = asset.GetComponent<NoticeView>();
+            view.NoticeUIParent.SetParent(view.noticeRoot.transform);
+            view.txt_title.transform.SetParent(view.detailsRoot.transform);
+            view.txt_content.transform.SetParent(view.detailsRoot.transform);
+            foreach (var b in new[] { view.btn_Left, view.btn_Right, view.btn_Back }) b.transform.SetParent(view.BtnRoot.transform);
+            view.detailsRoot.SetActive(false);
+            view.BtnRoot.SetActive(false);
+            UnityEngine.Object.DestroyImmediate(view.ItemParfab);
+            view.ItemParfab = GameObject.CreatePlaceholder("NoticeItem", typeof(NoticeController));
+            var item = view.ItemParfab.GetComponent<NoticeItem>();
+            item.txt_Types = Array.ConvertAll(new[] { "type1", "type2", "type3" }, name =>
+            {
+                var label = item.transform.Find(name).gameObject.AddComponent<UnityEngine.UI.Text>();
+                label.text = name;
+                return label;
+            });
+        };
+        // the friend panel: its three tab toggles in one group, and each page's scroll list with its item prefab (an
+        // asset, not a child)
         LuaFramework.ResourceManager.PrefabSetup["FriendView"] = asset =>
         {
             var view = asset.GetComponent<FriendView>();
@@ -30,14 +66,21 @@ public static class Scenes
                 toggle.group = tabs;
                 return toggle;
             });
-            foreach (var (page, item) in new (PageScrollMgr, Type)[] { (view.friendListView, typeof(FriendItemController)),
-                (view.friendMessageView, typeof(FriendMessageController)), (view.friendDiscoverView, typeof(FriendPromoteController)) })
+            foreach (var (page, name, item) in new (PageScrollMgr, string, Type)[] { (view.friendListView, "FriendItem", typeof(FriendItemController)),
+                (view.friendMessageView, "FriendMessageItem", typeof(FriendMessageController)),
+                (view.friendDiscoverView, "FriendPromoteItem", typeof(FriendPromoteController)) })
             {
-                page.prefab.AddComponent(item);
+                UnityEngine.Object.DestroyImmediate(page.prefab);
+                page.prefab = GameObject.CreatePlaceholder(name, item);
                 page.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
                 page.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
                 page.pageScrollView.itemsInAPage = CONST.FRIENDLIST_PAGEITEMS_THRESHOLD;
             }
+            // the rows' toggle group lets the list switch them all off; the empty list's sign and a row's marks are images
+            view.friendListView.itemRoot.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>().allowSwitchOff = true;
+            var row = view.friendListView.prefab.GetComponent<FriendItemView>();
+            foreach (var (mark, sprite) in new[] { (view.friendListView.withoutFriends, "withoutFriends"), (row.canStoleObj, "canStole"), (row.invitedSign, "invited") })
+                mark.AddComponent<UnityEngine.UI.Image>().sprite = new Sprite { name = sprite };
         };
         // the message centre: its three tab toggles in one group; its item prefabs and their rows are prefabs of their own
         LuaFramework.ResourceManager.PrefabSetup["MessageView"] = asset =>
@@ -45,15 +88,84 @@ public static class Scenes
             var view = asset.GetComponent<MessageView>();
             var tabs = asset.transform.Find("tabs").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
             foreach (var toggle in new[] { view.commonTgl, view.consumeTgl, view.giftTgl }) toggle.group = tabs;
-            GameObject Prefab(string name, Type type) { var p = GameObject.CreatePlaceholder(name, type); p.m_Placeholder = false; return p; }
+            GameObject Prefab(string name, params Type[] types)
+            {
+                var p = GameObject.CreatePlaceholder(name);
+                foreach (var t in types) p.GetComponent(t);
+                p.m_Placeholder = false;
+                return p;
+            }
             foreach (var old in new[] { view.commonMsgItemPref, view.activeMsgItemPref, view.awardBoxItemPref }) UnityEngine.Object.DestroyImmediate(old);
-            view.commonMsgItemPref = Prefab("CommonMsgItem", typeof(CommonMsgItemController));
+            view.commonMsgItemPref = Prefab("CommonMsgItem", typeof(CommonMsgItem), typeof(CommonMsgItemController));
             view.commonMsgItemPref.GetComponent<CommonMsgItem>().commonMsgRowPref = Prefab("CommonMsgRow", typeof(CommonMsgRow));
-            view.activeMsgItemPref = Prefab("ActiveMsgItem", typeof(ActiveMsgItemController));
+            view.activeMsgItemPref = Prefab("ActiveMsgItem", typeof(ActiveMsgItem), typeof(ActiveMsgItemController));
             var active = view.activeMsgItemPref.GetComponent<ActiveMsgItem>();
             active.commonMsgRowPref = view.commonMsgItemPref.GetComponent<CommonMsgItem>().commonMsgRowPref;
             active.activeMsgRowPref = Prefab("ActiveMsgRow", typeof(ActiveMsgRow));
-            view.awardBoxItemPref = Prefab("AwardBoxItem", typeof(AwardBoxController));
+            var row = active.activeMsgRowPref.GetComponent<ActiveMsgRow>(); // the invite's buttons sit in its activeRoot
+            foreach (var c in new Component[] { row.acceptBtn, row.refuseBtn, row.countdownText }) c.transform.SetParent(row.activeRoot.transform);
+            // the item looks among its children for its rows: it has none until it shows a message
+            for (int i = active.transform.childCount - 1; i >= 0; i--) UnityEngine.Object.DestroyImmediate(active.transform.GetChild(i).gameObject);
+            view.awardBoxItemPref = Prefab("AwardBoxItem", typeof(AwardBoxItem), typeof(AwardBoxController));
+        };
+        // the profile view: the gender toggles in one group; the head icon row is a prefab of its own
+        LuaFramework.ResourceManager.PrefabSetup["ModifyUserInfo"] = asset =>
+        {
+            var view = asset.GetComponent<ModifyUserInfoView>();
+            var genders = asset.transform.Find("genders").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+            view.maleToggle.group = view.femaleToggle.group = genders;
+            UnityEngine.Object.DestroyImmediate(view.iconItemPref);
+            view.iconItemPref = GameObject.CreatePlaceholder("UserIconItem", typeof(UserIconItem));
+            view.iconItemPref.m_Placeholder = false;
+        };
+        // the spinner's art: its animation's first frame
+        LuaFramework.ResourceManager.PrefabSetup["SpinView"] = asset =>
+            asset.GetComponent<SpinView>().spriteAnimation.GetComponent<UnityEngine.UI.Image>().sprite = new Sprite { name = "loading" };
+        // the settings view: its about and bind panels start hidden (their Show activates them)
+        LuaFramework.ResourceManager.PrefabSetup["SettingsView"] = asset =>
+        {
+            var view = asset.GetComponent<SettingsView>();
+            view.aboutView.gameObject.SetActive(false);
+            view.bindView.gameObject.SetActive(false);
+        };
+        // the wish tree: its twelve prize tiles; the paid wishes' count sits in a box of its own
+        LuaFramework.ResourceManager.PrefabSetup["WishTreeView"] = asset =>
+        {
+            var view = asset.GetComponent<WishTreeView>();
+            view.wishTreeControls = Enumerable.Range(0, 12)
+                .Select(i => asset.transform.Find("prize" + i).gameObject.AddComponent<WishTreeController>()).ToList();
+            view.AwardNum.transform.SetParent(asset.transform.Find("AwardNumBox"));
+            foreach (var prize in view.wishTreeControls) prize.GetComponent<WishTreeItem>().lightImg.sprite = new Sprite { name = "light" };
+        };
+        // the reward popup: its item prefab is an asset
+        LuaFramework.ResourceManager.PrefabSetup["AwardView"] = asset =>
+        {
+            var view = asset.GetComponent<AwardView>();
+            UnityEngine.Object.DestroyImmediate(view.ObjItem);
+            view.ObjItem = GameObject.CreatePlaceholder("AwardItem", typeof(AwardItemController));
+        };
+        // the activities panel: two tab toggles in one group, each with its page (公众号, share) and its "new" dot;
+        // the share page's claim buttons each hold a label
+        LuaFramework.ResourceManager.PrefabSetup["ActivityView"] = asset =>
+        {
+            var view = asset.GetComponent<ActivityView>();
+            var tabs = asset.transform.Find("tabs").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+            view.tgl_Activiy = new[] { (view.GzhTgl, typeof(GzhView), "GzhRoot"), (view.ShareTgl, typeof(ShareView), "ShareRoot") }.Select((tab, i) =>
+            {
+                tab.Item1.group = tabs;
+                tab.Item1.targetGraphic = tab.Item1.GetComponent<UnityEngine.UI.Image>();
+                var root = asset.transform.Find(tab.Item3).gameObject;
+                root.AddComponent(tab.Item2);
+                root.m_Placeholder = false; // the page carries only its own view beside the controller
+                root.AddComponent<ActivityItemController>();
+                root.m_Placeholder = true;
+                root.SetActive(false);
+                return new Tgl_activiy { Id = i, toggle = tab.Item1, UIRoot = root, NewImage = asset.transform.Find(tab.Item3 + "New").gameObject.AddComponent<UnityEngine.UI.Image>() };
+            }).ToArray();
+            var share = view.tgl_Activiy[1].UIRoot.GetComponent<ShareView>();
+            foreach (var b in new[] { share.GetBtn1, share.GetBtn2, share.GetBtn3 }) b.transform.Find("Text");
+            foreach (var c in new Component[] { share.weichatBtn, share.weiMomentBtn, share.MaskBtn }) c.transform.SetParent(share.ShareMske.transform);
+            share.ShareMske.SetActive(false);
         };
         // the tree state panel starts hidden: its content and withered content are shown by a land click
         LuaFramework.ResourceManager.PrefabSetup["TreeStatePanel"] = asset =>
@@ -82,6 +194,7 @@ public static class Scenes
             Group(types, "typeTabs");
             view.RankPrefab.AddComponent<RankManItem>();
             view.RankPrefab.SetActive(false);
+            view.btnSkin.gameObject.SetActive(false); // the skin preview, opened by an award item
             view.toggleStuffs = new ToggleStuff[4];
             view.myRankViews = new MyRankView[4];
             view.toggleRank = new ToggleRank[3];
@@ -109,6 +222,7 @@ public static class Scenes
                 UnityEngine.Object.DestroyImmediate(mine.rankRecordView.gameObject);
                 mine.rankRecordView = view.RankRecordView;
             }
+            view.txt_WeekTime.transform.SetParent(asset.transform.Find("weekCountdown"), false); // shown in the last 2 hours
             var record = view.RankRecordView;
             record.manItem = Array.ConvertAll(new[] { record.now, record.next, record.nice }, empty =>
             {
@@ -118,6 +232,93 @@ public static class Scenes
                     icon = item.Find("icon").GetComponent<UnityEngine.UI.Image>(), rank = item.Find("rank").GetComponent<UnityEngine.UI.Text>(), num = item.Find("num").GetComponent<UnityEngine.UI.Text>() };
             });
             record.gameObject.SetActive(false);
+        };
+        // the shop: its five tab toggles in one group, each tab's stuff (icon, title, page root); the product card is
+        // an asset with its six stars; the skin preview starts hidden
+        LuaFramework.ResourceManager.PrefabSetup["ShopView"] = asset =>
+        {
+            var view = asset.GetComponent<ShopView>();
+            var tabs = asset.transform.Find("tabs").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+            var toggles = new[] { view.toggle_coins, view.toggle_seeds, view.toggle_fer, view.toggle_props, view.toggle_skin };
+            var parents = new[] { view.coinProductParent, view.seedProductParent, view.ferProductParent, view.propsProductParent, view.skinProductParent };
+            view.toggleStuffs = new ToggleStuff[5];
+            for (int i = 0; i < 5; i++)
+            {
+                toggles[i].group = tabs;
+                var page = asset.transform.Find(new[] { "coins", "seeds", "fer", "props", "skin" }[i] + "Page");
+                parents[i].SetParent(page);
+                view.toggleStuffs[i] = new ToggleStuff { icon = toggles[i].transform.Find("icon").GetComponent<UnityEngine.UI.Image>(), title = toggles[i].transform.Find("Label").GetComponent<UnityEngine.UI.Text>(), UIRoot = page.gameObject };
+            }
+            UnityEngine.Object.DestroyImmediate(view.productItemPrefab.gameObject);
+            view.productItemPrefab = GameObject.CreatePlaceholder("ProductItem", typeof(ProductController)).transform;
+            var card = view.productItemPrefab.GetComponent<ProductView>();
+            card.stars = Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6 }, i => card.transform.Find("star" + i));
+            view.SkinBtn.gameObject.SetActive(false);
+        };
+        // the warehouse: its four tabs in one group, each tab's stuff (farm, props, skin, fruit: the code's order) with
+        // its list in a scroll; the row prefabs are assets; the skin list pages; the fruit exchange and empty page hidden
+        LuaFramework.ResourceManager.PrefabSetup["Warehouse"] = asset =>
+        {
+            var view = asset.GetComponent<WarehouseView>();
+            var tabs = asset.transform.Find("tabs").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+            var toggles = new[] { view.toggle_Agriculturalsupplies, view.toggle_Props, view.toggle_Skin, view.toggle_fruit };
+            var parents = new[] { view.farmItemParent, view.propItemParent, view.skinItemParent, view.fruitItemParent };
+            view.toggleStuffs = new ToggleStuff[4];
+            for (int i = 0; i < 4; i++)
+            {
+                toggles[i].group = tabs;
+                var page = asset.transform.Find(new[] { "farm", "props", "skin", "fruit" }[i] + "Page");
+                parents[i].SetParent(page.Find("scroll"));
+                view.toggleStuffs[i] = new ToggleStuff { icon = toggles[i].transform.Find("icon").GetComponent<UnityEngine.UI.Image>(), title = toggles[i].transform.Find("Label").GetComponent<UnityEngine.UI.Text>(), UIRoot = page.gameObject };
+            }
+            view.toggle_Agriculturalsupplies.isOn = true;
+            UnityEngine.Object.DestroyImmediate(view.productNumItem.gameObject);
+            view.productNumItem = GameObject.CreatePlaceholder("ProductNumItem", typeof(ProductNumController)).transform;
+            UnityEngine.Object.DestroyImmediate(view.productSkinItem.gameObject);
+            view.productSkinItem = GameObject.CreatePlaceholder("ProductSkinItem", typeof(SkinItemController)).transform;
+            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
+            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
+            view.pageScrollView.itemsInAPage = CONST.WAREHOUSELIST_NUM;
+            view.Dian_Props.sprite = new Sprite { name = "redDot" };
+            foreach (var hidden in new Component[] { view.fruitView, view.emptyRoot.transform, view.gotoShopBtn, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
+        };
+        // the diamond recharge list: its item prefab is an asset with its six stars
+        LuaFramework.ResourceManager.PrefabSetup["BuyEggView"] = asset =>
+        {
+            var view = asset.GetComponent<BuyEggView>();
+            UnityEngine.Object.DestroyImmediate(view.BuyEggItem);
+            view.BuyEggItem = GameObject.CreatePlaceholder("BuyEggItem", typeof(BuyEggController));
+            var item = view.BuyEggItem.GetComponent<EggItem>();
+            item.stars = Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6 }, i => item.transform.Find("star" + i));
+        };
+        // the compose view: its four piece slots (开, 元, 通, 宝) each with its count, icon and mask; the success panel (its
+        // confirm button inside), the animation and the "incomplete" overlay start hidden
+        LuaFramework.ResourceManager.PrefabSetup["ComposeView"] = asset =>
+        {
+            var view = asset.GetComponent<ComposePetView>();
+            view.petItem = Array.ConvertAll(new[] { "kai", "yuan", "tong", "bao" }, name =>
+            {
+                var slot = asset.transform.Find(name + "Item");
+                var item = slot.gameObject.AddComponent<ComposePetItem>();
+                item.icon = slot.Find("icon").GetComponent<UnityEngine.UI.Image>();
+                item.icon.sprite = new Sprite { name = "pet_" + name };
+                item.mask = slot.Find("mask").GetComponent<UnityEngine.UI.Image>();
+                return item;
+            });
+            view.sucessComposeConfirmBtn.transform.SetParent(view.composeSuccess.transform);
+            foreach (var hidden in new[] { view.composeSuccess, view.spriteAnimation.gameObject, view.notCanComposeBtnShow }) hidden.SetActive(false);
+        };
+        // the give-skin panel: its row prefab is an asset; the list pages (in a scroll's viewport); the preview and the page buttons start hidden
+        LuaFramework.ResourceManager.PrefabSetup["GiveFriendSkinView"] = asset =>
+        {
+            var view = asset.GetComponent<GiveFriendSkinView>();
+            UnityEngine.Object.DestroyImmediate(view.SkinItemPafabe);
+            view.SkinItemPafabe = GameObject.CreatePlaceholder("GiveSkinItem", typeof(GiveSkinController));
+            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
+            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
+            view.pageScrollView.itemsInAPage = 5;
+            view.SkinParent.SetParent(view.pageScrollView.transform.Find("Viewport")); // its rows look three parents up for the pages
+            foreach (var hidden in new Component[] { view.skinObj, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
         };
         SceneManager.RegisterScene(Entry, BuildEntry);
         SceneManager.RegisterScene(Game, BuildGame);
@@ -150,9 +351,15 @@ public static class Scenes
     static void BuildGame()
     {
         Place("MyKBEMain", null, typeof(MyKBEMain));
-        Place("GameService", null, typeof(GameService));
-        Place("AppMain", null, typeof(AppMain), typeof(cn.sharesdk.unity3d.ShareSDK));
-        Place("Main Camera", asset => asset.tag = "MainCamera", typeof(Camera), typeof(CameraManager));
+        var gameService = Place("GameService", null, typeof(GameService)).GetComponent<GameService>();
+        // AppMain's gameService field is the scene's GameService, not a second one of its own
+        Place("AppMain", asset =>
+        {
+            var app = asset.GetComponent<AppMain>();
+            UnityEngine.Object.DestroyImmediate(app.gameService.gameObject);
+            app.gameService = gameService;
+        }, typeof(AppMain), typeof(cn.sharesdk.unity3d.ShareSDK));
+        Place("Main Camera", asset => { asset.tag = "MainCamera"; asset.GetComponent<Camera>().orthographic = true; }, typeof(Camera), typeof(CameraManager));
         Place("Perspective Camera", asset => asset.tag = "perspectCam", typeof(Camera));
         Place("fencePetRoot", asset => asset.tag = "fencePetRoot");
         Place("roadPetRoot", asset => asset.tag = "roadPetRoot");
@@ -168,12 +375,30 @@ public static class Scenes
             UnityEngine.Object.DestroyImmediate(land.enlargeSpriteClick.gameObject);
             land.enlargeSpriteClick = land.mEnlargeSign.AddComponent<SpriteClickListener>();
         }, typeof(LandManager), typeof(SortingLayerManager));
+        Place("RoadManager", asset =>
+        {
+            // four roads of seven points each, which the roaming pets and the guardian walk
+            var roads = asset.GetComponent<RoadManager>();
+            roads.roadRoots = new System.Collections.Generic.List<Transform>();
+            for (int r = 0; r < 4; r++)
+            {
+                var road = asset.transform.Find("road" + r);
+                for (int i = 0; i < 7; i++) road.Find("point" + i).localPosition = new Vector3(i * 0.7f - 2f, 1.5f - r, 0);
+                roads.roadRoots.Add(road);
+            }
+        }, typeof(RoadManager));
+        Place("LandEffectManager", asset =>
+        {
+            var effects = asset.GetComponent<LandEffectManager>(); // its effect prefab is an asset
+            UnityEngine.Object.DestroyImmediate(effects.landEffectPrefab);
+            effects.landEffectPrefab = GameObject.CreatePlaceholder("landEffect", typeof(LandEffectView));
+        }, typeof(LandEffectManager));
         Place("CanvasManager", null, typeof(CanvasManager));
         Place("PromptManager", null, typeof(PromptManager));
         Place("ToastManager", null, typeof(ToastManager));
         Place("ARToastManager", null, typeof(ARToastManager));
         Place("EventSystem", null, typeof(EventSystem));
-        Place("UI", asset =>
+        var ui = Place("UI", asset =>
         {
             var views = asset.GetComponent<ViewManager>();
             UnityEngine.Object.DestroyImmediate(views.mainView.gameObject); // UiManager sets it
@@ -184,6 +409,8 @@ public static class Scenes
             worldButtons.Find("RoomBtnView").gameObject.AddComponent<RoomBtnView>();
             worldButtons.Find("ZlgsBtnIconCrtlView").gameObject.AddComponent<ZlgsBtnIconCrtlView>();
         }, typeof(ViewManager), typeof(UiManager));
+        // the world buttons are world objects, not among the UI's views (a shown view stops the camera and road clicks)
+        ui.GetComponent<UiManager>().worldBtnObj.SetParent(null);
     }
 
     /// <summary>A scene object: a placeholder carrying the components, set up by <paramref name="setup"/>, then woken.</summary>

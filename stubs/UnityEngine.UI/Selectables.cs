@@ -28,12 +28,14 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         [SerializeField] bool on;
-        ToggleGroup grp;
+        // Serialized as in Unity, so that a clone keeps its group; typed Object so that a placeholder's is left empty.
+        [SerializeField] Object m_Group;
+        ToggleGroup grp => m_Group as ToggleGroup;
 
         public ToggleGroup group
         {
             get => grp;
-            set { if (grp) grp.toggles.Remove(this); grp = value; if (isActiveAndEnabled) OnEnable(); }
+            set { if (grp) grp.toggles.Remove(this); m_Group = value; if (isActiveAndEnabled) OnEnable(); }
         }
 
         void OnEnable()

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -40,21 +39,16 @@ namespace UnityEngine
             return d is T r ? r : default;
         }
 
-        /// <summary>The app gains or loses the focus: OnApplicationFocus(bool) on every active MonoBehaviour.</summary>
+        /// <summary>The app gains or loses the focus: OnApplicationFocus(bool) is sent to every active object.</summary>
         public static void SendFocus(bool focus)
         {
             Debug.Log("[Android] focus " + focus);
-            var behaviours = Engine.RootObjects.ToList().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>()).ToList();
-            foreach (var mb in behaviours)
-                for (var t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    var m = t.GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(bool) }, null);
-                    if (m != null) { m.Invoke(mb, new object[] { focus }); break; }
-                }
+            foreach (var t in Engine.RootObjects.SelectMany(r => r.GetComponentsInChildren<Transform>()).ToList())
+                t.SendMessage("OnApplicationFocus", focus, SendMessageOptions.DontRequireReceiver);
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string className;
         public AndroidJavaObject(string className, params object[] args)
@@ -75,7 +69,6 @@ namespace UnityEngine
         }
         public void Set<T>(string fieldName, T val) => AndroidBridge.Record(className, "Set", new object[] { fieldName, val });
         public IntPtr GetRawObject() => IntPtr.Zero;
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -150,7 +150,8 @@ namespace UnityEngine
         {
             if (viewsAskedFor.TryGetValue(type, out var views)) return views;
             views = new List<Type>();
-            foreach (var m in type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            // the type's own methods and those of its compiler-made closure classes (lambdas over locals)
+            foreach (var m in type.GetNestedTypes(BindingFlags.NonPublic).Prepend(type).SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
             {
                 var il = m.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
                 for (int i = 0; i + 4 < il.Length; i++)

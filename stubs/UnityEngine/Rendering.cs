@@ -63,13 +63,6 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
         public Material sharedMaterial;
-        // As in Unity, reading material gives this renderer its own copy.
-        bool ownMaterial;
-        public Material material
-        {
-            get { if (!ownMaterial && sharedMaterial) { sharedMaterial = new Material(sharedMaterial); ownMaterial = true; } return sharedMaterial; }
-            set { sharedMaterial = value; ownMaterial = true; }
-        }
     }
 
     public class SpriteRenderer : Renderer
@@ -109,19 +102,9 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
-        public Bounds bounds;
+        // Normals and bounds are for drawing, which the stand-in does not do.
         public void RecalculateNormals() { }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = default; return; }
-            Vector3 min = vertices[0], max = vertices[0];
-            foreach (var v in vertices)
-            {
-                min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-                max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-            }
-            bounds = new Bounds((min + max) / 2, max - min);
-        }
+        public void RecalculateBounds() { }
     }
 
     public class Collider : Component
@@ -176,7 +159,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name, wrapMode = wrapMode };
+                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
                 return s;
             }
         }
@@ -201,8 +184,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture;
-        public Material(Shader shader) { name = shader ? shader.name : ""; }
-        public Material(Material source) { mainTexture = source.mainTexture; name = source.name; }
+        public Material(Shader shader) { name = shader.name; }
     }
 
     // Textures keep their pixels (Color32, row by row from the bottom), so copies and rotations are real.
@@ -210,7 +192,7 @@ namespace UnityEngine
     {
         public int width { get; protected set; }
         public int height { get; protected set; }
-        internal Color32[] pixels;
+        Color32[] pixels;
         internal Color32[] Pixels => pixels ??= new Color32[width * height];
         protected void Resize(int w, int h) { width = w; height = h; pixels = null; }
     }
@@ -229,13 +211,9 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY)
         {
             var rt = RenderTexture.active;
-            for (int y = 0; y < (int)source.height; y++)
-                for (int x = 0; x < (int)source.width; x++)
-                {
-                    int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
-                    if (sx < rt.width && sy < rt.height && dx < width && dy < height)
-                        Pixels[dy * width + dx] = rt.Pixels[sy * rt.width + sx];
-                }
+            int sx = (int)source.x, sy = (int)source.y;
+            int w = Math.Min((int)source.width, Math.Min(rt.width - sx, width - destX)), h = Math.Min((int)source.height, Math.Min(rt.height - sy, height - destY));
+            for (int y = 0; y < h && w > 0; y++) Array.Copy(rt.Pixels, (sy + y) * rt.width + sx, Pixels, (destY + y) * width + destX, w);
         }
 
         public void LoadRawTextureData(byte[] data)
@@ -275,10 +253,10 @@ namespace UnityEngine
         // Scales the source over the whole destination (nearest pixel).
         public static void Blit(Texture source, RenderTexture dest)
         {
-            if (source.width == 0 || source.height == 0) return;
-            for (int y = 0; y < dest.height; y++)
-                for (int x = 0; x < dest.width; x++)
-                    dest.Pixels[y * dest.width + x] = source.Pixels[y * source.height / dest.height * source.width + x * source.width / dest.width];
+            Color32[] from = source.Pixels, to = dest.Pixels;
+            int sw = source.width, sh = source.height, dw = dest.width, dh = dest.height;
+            for (int y = 0; y < dh && sw * sh > 0; y++)
+                for (int x = 0, row = y * sh / dh * sw; x < dw; x++) to[y * dw + x] = from[row + x * sw / dw];
         }
     }
 
@@ -314,14 +292,13 @@ namespace UnityEngine
         public float pixelsPerUnit { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
-            new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture ? texture.name : "" };
+            new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
     }
 
     public class TextAsset : Object
     {
         public byte[] bytes { get; }
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
-        public TextAsset(string text) { bytes = System.Text.Encoding.UTF8.GetBytes(text); }
         /// <summary>Stand-in extra: a text asset over a file's bytes (Resources.Load).</summary>
         public TextAsset(byte[] bytes) { this.bytes = bytes; }
         public override string ToString() => text;

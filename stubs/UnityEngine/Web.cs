@@ -2,7 +2,6 @@
 // through System.Net.Http, done synchronously inside the send call so a run is repeatable, to the address that
 // StandInSettings.MapUrl gives. Any host other than 127.0.0.1/localhost after mapping fails at once as a network error.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
