@@ -36,6 +36,6 @@ public class ARToastView : UIView
     protected override void OnDisable()
     {
         base.OnDisable();
-        tweener.Complete(true);
+        tweener?.Complete(true);
     }
 }

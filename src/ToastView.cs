@@ -68,6 +68,6 @@ public class ToastView : CoreFramework.UIView
     protected override void OnDisable()
     {
         base.OnDisable();
-        tweener0.Complete(true);
+        tweener0?.Complete(true);
     }
 }
