@@ -137,10 +137,10 @@ public class FeetFriendItemView : UIViewController
     {
         if (UICache.FriendDbid != friendModel.DBId)
         {
+            GameService.state.farmState = FarmState.friend;
             GameTool.InitFeet();
             KBEngine.Account.baseCall.Farm.reqAllFarmInfo((ulong)friendModel.DBId);
             UICache.FriendDbid = friendModel.DBId;
-            GameService.state.farmState = FarmState.friend;
             TMessage.Notify<GotoFriendFeetMsg>();
         }
     }

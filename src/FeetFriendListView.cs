@@ -282,10 +282,10 @@ public class FeetFriendListView : UIViewController
 
     void gotoHomeBtnClick()
     {
+        GameService.state.farmState = FarmState.self;
         GameTool.InitFeet();
         KBEngine.Account.baseCall.Farm.reqAllFarmInfo(0UL);
         UICache.FriendDbid = 0L;
-        GameService.state.farmState = FarmState.self;
         gotoHomeBtn.gameObject.SetActive(false);
         closeBtn.gameObject.SetActive(true);
     }

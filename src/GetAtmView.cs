@@ -152,7 +152,7 @@ public class GetAtmView : UIViewControllerWithCloseBtn
         if (long.Parse(num) > UserInfo.instance.atms)
         {
             CoreFramework.UIViewSingleton<ToastManager>.Instance.Show("超过当前拥有值", TOAST_TYPE.landscape, false);
-            numIpt.text = UserInfo.instance.atms+"";
+            numIpt.text = (long)UserInfo.instance.atms+"";
             return;
         }
        

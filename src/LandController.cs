@@ -14,9 +14,10 @@ public class LandController : Controller
 
     protected override void OnModelDelete()
     {
+        var deleted = model; // the pool may hand this controller a new land before the queued unbind runs
         Loom.QueueOnMainThread(()=>
         {
-            UnBindModel();
+            if (model == deleted) UnBindModel();
         }, 0);
         TMessage.Notify(new DeleteLandMsg { controller = this }, true);
     }

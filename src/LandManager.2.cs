@@ -51,6 +51,7 @@ public class GiveLandInfoDetailView : UIViewController
         KBEngine.Account.baseCall.Land.reqGiveLand((uint)UICache.currSelectFriend.DBId, (uint)(landmodel.landIndex + 1));
         MonoSingleton<LandManager>.Instance.HideSelectLand();
         base.Hide();
+        UICache.showingGiveLandInfoView = false;
     }
 
     private void OnCancelClick()

@@ -431,6 +431,7 @@ public class MainView : UIViewController
         KBEngine.Account.baseCall.Land.reqAllLandInfo((ulong)friendDbid);
         if (GameService.state.farmState != FarmState.self)
         {
+            if (corotine != null) StopCoroutine(corotine); // the last visit's loop
             corotine = IsStealFriend(UICache.FriendDbid);
             isInviteFriendSteal(true, UICache.FriendDbid);
         }
@@ -659,7 +660,7 @@ public class MainView : UIViewController
     {
         if (UICache.showingGiveLandInfoView)
         {
-            TMessage.Notify<ShowGiveLandInfoViewMsg>(null);
+            TMessage.Notify<HideGiveLandInfoViewMsg>(null);
             MonoSingleton<LandManager>.Instance.HideSelectLand();
             UICache.showingGiveLandInfoView = false;
         }

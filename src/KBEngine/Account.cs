@@ -239,6 +239,7 @@ namespace KBEngine
             }
             else
             {
+                TMessage.Notify(null as HideComunicationSpinMsg);
                 Loom.QueueOnMainThread((Action)delegate ()
                 {
                     UIViewSingleton<ToastManager>.Instance.Show(arg1);

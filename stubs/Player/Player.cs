@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Player
 {
     public const string Help = "commands: click <name|path> | type <name|path> <text> | key <KeyCode> | wait <seconds> | show | " +
-        "server <Module.method> <JSON array> | server disconnect|kick <code>|down <true|false> | android static <key> <value> | android focus <true|false> | touch swipe <dx> <dy> | touch pinch <delta> | quit";
+        "server <Module.method> <JSON array> | server disconnect|kick <code>|down <true|false> | android static <key> <value> | android focus <true|false> | touch swipe <dx> <dy> | touch pinch <delta> | tilt <x> <y> <z> | quit";
 
     /// <summary>Starts the web stand-in and the entry scene, as the phone starts the app.</summary>
     public static void Boot()
@@ -59,6 +59,12 @@ public static class Player
                 case "server": output = Server(line); break;
                 case "android": output = Android(line); break;
                 case "touch": output = Touch(line); break;
+                case "tilt": // the phone's accelerometer, in g: "tilt 0 2 0"
+                {
+                    var g = line.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    Input.acceleration = new Vector3(g[0], g[1], g[2]);
+                    break;
+                }
                 default: output = Help; return true;
             }
         }

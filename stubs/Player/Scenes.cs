@@ -320,6 +320,62 @@ public static class Scenes
             view.SkinParent.SetParent(view.pageScrollView.transform.Find("Viewport")); // its rows look three parents up for the pages
             foreach (var hidden in new Component[] { view.skinObj, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
         };
+        // the feed pens: the pen prefab is an asset; the pens page three at a time
+        LuaFramework.ResourceManager.PrefabSetup["FeedPetView"] = asset =>
+        {
+            var view = asset.GetComponent<FeedPetView>();
+            UnityEngine.Object.DestroyImmediate(view.ItemPrefabs);
+            view.ItemPrefabs = GameObject.CreatePlaceholder("FeedPlace", typeof(FeedPlaceItemController));
+            var pen = view.ItemPrefabs.GetComponent<FeedPlaceView>(); // a pen's bubbles hold their icon and chatter
+            pen.siliao.transform.SetParent(pen.thingBubbleObj.transform);
+            pen.hungryTxt.transform.SetParent(pen.hungryObj.transform);
+            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
+            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
+            view.pageScrollView.itemsInAPage = 3;
+        };
+        // the feed warehouse: its three tabs (fodder, props, vouchers) in one group, each with its page and list; the
+        // row prefabs are assets; the empty sign holds its text and the shop link
+        LuaFramework.ResourceManager.PrefabSetup["FeedPetWarehouseView"] = asset =>
+        {
+            var view = asset.GetComponent<FeedPet_WarehouseView>();
+            var tabs = asset.transform.Find("tabs").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
+            var names = new[] { "fodder", "prop", "certificate" };
+            view.toggles = Array.ConvertAll(names, name =>
+            {
+                var toggle = asset.transform.Find(name + "Tab").gameObject.AddComponent<UnityEngine.UI.Toggle>();
+                toggle.group = tabs;
+                return toggle;
+            });
+            view.UIRoot = Array.ConvertAll(names, name => asset.transform.Find(name + "Page").gameObject);
+            view.fodderItemRoot.SetParent(view.UIRoot[0].transform);
+            view.certificateItemRoot.SetParent(view.UIRoot[2].transform);
+            UnityEngine.Object.DestroyImmediate(view.fodderItemPrefab);
+            view.fodderItemPrefab = GameObject.CreatePlaceholder("FodderItem", typeof(FeedPetWarehouseFodderController));
+            UnityEngine.Object.DestroyImmediate(view.certificateItemPrefab);
+            view.certificateItemPrefab = GameObject.CreatePlaceholder("CertificateItem", typeof(FeedPetWarehouseCertificiItemController));
+            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
+            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
+            view.pageScrollView.itemsInAPage = 4;
+            foreach (var c in new Component[] { view.emptyText, view.gotoShopBtn }) c.transform.SetParent(view.emptyRoot.transform);
+            foreach (var hidden in new Component[] { view.emptyRoot.transform, view.confirmBtn, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
+        };
+        // the feed shop: its product card is an asset
+        LuaFramework.ResourceManager.PrefabSetup["FeedPetShopView"] = asset =>
+        {
+            var view = asset.GetComponent<FeedPet_shopView>();
+            UnityEngine.Object.DestroyImmediate(view.fodder_Prefab);
+            view.fodder_Prefab = GameObject.CreatePlaceholder("FeedShopItem", typeof(FeetPet_shopController));
+        };
+        // the feed-pet friend list: its row prefab is an asset; the rows page six at a time
+        LuaFramework.ResourceManager.PrefabSetup["FeetFriendLIstView"] = asset =>
+        {
+            var view = asset.GetComponent<FeetFriendListView>();
+            UnityEngine.Object.DestroyImmediate(view.itemPref);
+            view.itemPref = GameObject.CreatePlaceholder("FeetFriendItem", typeof(FeetFriendItemController));
+            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
+            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
+            view.pageScrollView.itemsInAPage = 6;
+        };
         SceneManager.RegisterScene(Entry, BuildEntry);
         SceneManager.RegisterScene(Game, BuildGame);
     }

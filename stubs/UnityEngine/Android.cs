@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (Android bridge: AndroidJavaClass, AndroidJavaObject, AndroidJNIHelper): a stand-in
 // for the phone. No call throws; each is logged as "[Android] Class.method(args)" and kept in AndroidBridge.Calls;
-// answers come from AndroidBridge.Statics ("class.name" or "name" keys, which the player sets), else defaults.
+// answers come from AndroidBridge.Statics ("class.name" or "name" keys, which the player sets), else defaults;
+// WechatPay is answered "unpaid" to AppMain.AndroidSendUnityToPay.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,7 +58,12 @@ namespace UnityEngine
             if (args != null && !(this is AndroidJavaClass)) AndroidBridge.Record(className, "<init>", args);
         }
 
-        public void Call(string methodName, params object[] args) => AndroidBridge.Record(className, methodName, args);
+        public void Call(string methodName, params object[] args)
+        {
+            AndroidBridge.Record(className, methodName, args);
+            // the phone's pay SDK never pays here: it answers the app as unpaid (UnitySendMessage to AppMain)
+            if (methodName == "WechatPay") GameObject.Find("AppMain")?.SendMessage("AndroidSendUnityToPay", "支付未完成", SendMessageOptions.DontRequireReceiver);
+        }
         public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return AndroidBridge.Answer<T>(className, methodName); }
         public void CallStatic(string methodName, params object[] args) => Call(methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => Call<T>(methodName, args);

@@ -70,6 +70,7 @@ namespace UnityEngine
             SceneManager.Clear();
             Resources.Clear();
             Time.Reset();
+            Input.acceleration = Vector3.zero; // the phone lies still again
             Input.EndFrame(); // a key pressed for a frame of the old run would count again once the frame count comes back
             phase = 7;
         }
