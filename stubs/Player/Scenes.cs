@@ -44,8 +44,7 @@ public static class Scenes
             foreach (var b in new[] { view.btn_Left, view.btn_Right, view.btn_Back }) b.transform.SetParent(view.BtnRoot.transform);
             view.detailsRoot.SetActive(false);
             view.BtnRoot.SetActive(false);
-            UnityEngine.Object.DestroyImmediate(view.ItemParfab);
-            view.ItemParfab = GameObject.CreatePlaceholder("NoticeItem", typeof(NoticeController));
+            view.ItemParfab = ItemAsset(view.ItemParfab, "NoticeItem", typeof(NoticeController));
             var item = view.ItemParfab.GetComponent<NoticeItem>();
             item.txt_Types = Array.ConvertAll(new[] { "type1", "type2", "type3" }, name =>
             {
@@ -70,11 +69,8 @@ public static class Scenes
                 (view.friendMessageView, "FriendMessageItem", typeof(FriendMessageController)),
                 (view.friendDiscoverView, "FriendPromoteItem", typeof(FriendPromoteController)) })
             {
-                UnityEngine.Object.DestroyImmediate(page.prefab);
-                page.prefab = GameObject.CreatePlaceholder(name, item);
-                page.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-                page.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-                page.pageScrollView.itemsInAPage = CONST.FRIENDLIST_PAGEITEMS_THRESHOLD;
+                page.prefab = ItemAsset(page.prefab, name, item);
+                Pages(page.pageScrollView, CONST.FRIENDLIST_PAGEITEMS_THRESHOLD);
             }
             // the rows' toggle group lets the list switch them all off; the empty list's sign and a row's marks are images
             view.friendListView.itemRoot.gameObject.AddComponent<UnityEngine.UI.ToggleGroup>().allowSwitchOff = true;
@@ -114,8 +110,7 @@ public static class Scenes
             var view = asset.GetComponent<ModifyUserInfoView>();
             var genders = asset.transform.Find("genders").gameObject.AddComponent<UnityEngine.UI.ToggleGroup>();
             view.maleToggle.group = view.femaleToggle.group = genders;
-            UnityEngine.Object.DestroyImmediate(view.iconItemPref);
-            view.iconItemPref = GameObject.CreatePlaceholder("UserIconItem", typeof(UserIconItem));
+            view.iconItemPref = ItemAsset(view.iconItemPref, "UserIconItem", typeof(UserIconItem));
             view.iconItemPref.m_Placeholder = false;
         };
         // the spinner's art: its animation's first frame
@@ -141,8 +136,7 @@ public static class Scenes
         LuaFramework.ResourceManager.PrefabSetup["AwardView"] = asset =>
         {
             var view = asset.GetComponent<AwardView>();
-            UnityEngine.Object.DestroyImmediate(view.ObjItem);
-            view.ObjItem = GameObject.CreatePlaceholder("AwardItem", typeof(AwardItemController));
+            view.ObjItem = ItemAsset(view.ObjItem, "AwardItem", typeof(AwardItemController));
         };
         // the activities panel: two tab toggles in one group, each with its page (公众号, share) and its "new" dot;
         // the share page's claim buttons each hold a label
@@ -249,8 +243,7 @@ public static class Scenes
                 parents[i].SetParent(page);
                 view.toggleStuffs[i] = new ToggleStuff { icon = toggles[i].transform.Find("icon").GetComponent<UnityEngine.UI.Image>(), title = toggles[i].transform.Find("Label").GetComponent<UnityEngine.UI.Text>(), UIRoot = page.gameObject };
             }
-            UnityEngine.Object.DestroyImmediate(view.productItemPrefab.gameObject);
-            view.productItemPrefab = GameObject.CreatePlaceholder("ProductItem", typeof(ProductController)).transform;
+            view.productItemPrefab = ItemAsset(view.productItemPrefab.gameObject, "ProductItem", typeof(ProductController)).transform;
             var card = view.productItemPrefab.GetComponent<ProductView>();
             card.stars = Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6 }, i => card.transform.Find("star" + i));
             view.SkinBtn.gameObject.SetActive(false);
@@ -272,13 +265,9 @@ public static class Scenes
                 view.toggleStuffs[i] = new ToggleStuff { icon = toggles[i].transform.Find("icon").GetComponent<UnityEngine.UI.Image>(), title = toggles[i].transform.Find("Label").GetComponent<UnityEngine.UI.Text>(), UIRoot = page.gameObject };
             }
             view.toggle_Agriculturalsupplies.isOn = true;
-            UnityEngine.Object.DestroyImmediate(view.productNumItem.gameObject);
-            view.productNumItem = GameObject.CreatePlaceholder("ProductNumItem", typeof(ProductNumController)).transform;
-            UnityEngine.Object.DestroyImmediate(view.productSkinItem.gameObject);
-            view.productSkinItem = GameObject.CreatePlaceholder("ProductSkinItem", typeof(SkinItemController)).transform;
-            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-            view.pageScrollView.itemsInAPage = CONST.WAREHOUSELIST_NUM;
+            view.productNumItem = ItemAsset(view.productNumItem.gameObject, "ProductNumItem", typeof(ProductNumController)).transform;
+            view.productSkinItem = ItemAsset(view.productSkinItem.gameObject, "ProductSkinItem", typeof(SkinItemController)).transform;
+            Pages(view.pageScrollView, CONST.WAREHOUSELIST_NUM);
             view.Dian_Props.sprite = new Sprite { name = "redDot" };
             foreach (var hidden in new Component[] { view.fruitView, view.emptyRoot.transform, view.gotoShopBtn, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
         };
@@ -286,8 +275,7 @@ public static class Scenes
         LuaFramework.ResourceManager.PrefabSetup["BuyEggView"] = asset =>
         {
             var view = asset.GetComponent<BuyEggView>();
-            UnityEngine.Object.DestroyImmediate(view.BuyEggItem);
-            view.BuyEggItem = GameObject.CreatePlaceholder("BuyEggItem", typeof(BuyEggController));
+            view.BuyEggItem = ItemAsset(view.BuyEggItem, "BuyEggItem", typeof(BuyEggController));
             var item = view.BuyEggItem.GetComponent<EggItem>();
             item.stars = Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6 }, i => item.transform.Find("star" + i));
         };
@@ -312,11 +300,8 @@ public static class Scenes
         LuaFramework.ResourceManager.PrefabSetup["GiveFriendSkinView"] = asset =>
         {
             var view = asset.GetComponent<GiveFriendSkinView>();
-            UnityEngine.Object.DestroyImmediate(view.SkinItemPafabe);
-            view.SkinItemPafabe = GameObject.CreatePlaceholder("GiveSkinItem", typeof(GiveSkinController));
-            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-            view.pageScrollView.itemsInAPage = 5;
+            view.SkinItemPafabe = ItemAsset(view.SkinItemPafabe, "GiveSkinItem", typeof(GiveSkinController));
+            Pages(view.pageScrollView, 5);
             view.SkinParent.SetParent(view.pageScrollView.transform.Find("Viewport")); // its rows look three parents up for the pages
             foreach (var hidden in new Component[] { view.skinObj, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
         };
@@ -324,14 +309,11 @@ public static class Scenes
         LuaFramework.ResourceManager.PrefabSetup["FeedPetView"] = asset =>
         {
             var view = asset.GetComponent<FeedPetView>();
-            UnityEngine.Object.DestroyImmediate(view.ItemPrefabs);
-            view.ItemPrefabs = GameObject.CreatePlaceholder("FeedPlace", typeof(FeedPlaceItemController));
+            view.ItemPrefabs = ItemAsset(view.ItemPrefabs, "FeedPlace", typeof(FeedPlaceItemController));
             var pen = view.ItemPrefabs.GetComponent<FeedPlaceView>(); // a pen's bubbles hold their icon and chatter
             pen.siliao.transform.SetParent(pen.thingBubbleObj.transform);
             pen.hungryTxt.transform.SetParent(pen.hungryObj.transform);
-            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-            view.pageScrollView.itemsInAPage = 3;
+            Pages(view.pageScrollView, 3);
         };
         // the feed warehouse: its three tabs (fodder, props, vouchers) in one group, each with its page and list; the
         // row prefabs are assets; the empty sign holds its text and the shop link
@@ -349,13 +331,9 @@ public static class Scenes
             view.UIRoot = Array.ConvertAll(names, name => asset.transform.Find(name + "Page").gameObject);
             view.fodderItemRoot.SetParent(view.UIRoot[0].transform);
             view.certificateItemRoot.SetParent(view.UIRoot[2].transform);
-            UnityEngine.Object.DestroyImmediate(view.fodderItemPrefab);
-            view.fodderItemPrefab = GameObject.CreatePlaceholder("FodderItem", typeof(FeedPetWarehouseFodderController));
-            UnityEngine.Object.DestroyImmediate(view.certificateItemPrefab);
-            view.certificateItemPrefab = GameObject.CreatePlaceholder("CertificateItem", typeof(FeedPetWarehouseCertificiItemController));
-            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-            view.pageScrollView.itemsInAPage = 4;
+            view.fodderItemPrefab = ItemAsset(view.fodderItemPrefab, "FodderItem", typeof(FeedPetWarehouseFodderController));
+            view.certificateItemPrefab = ItemAsset(view.certificateItemPrefab, "CertificateItem", typeof(FeedPetWarehouseCertificiItemController));
+            Pages(view.pageScrollView, 4);
             foreach (var c in new Component[] { view.emptyText, view.gotoShopBtn }) c.transform.SetParent(view.emptyRoot.transform);
             foreach (var hidden in new Component[] { view.emptyRoot.transform, view.confirmBtn, view.leftBtn, view.rightBtn }) hidden.gameObject.SetActive(false);
         };
@@ -363,18 +341,14 @@ public static class Scenes
         LuaFramework.ResourceManager.PrefabSetup["FeedPetShopView"] = asset =>
         {
             var view = asset.GetComponent<FeedPet_shopView>();
-            UnityEngine.Object.DestroyImmediate(view.fodder_Prefab);
-            view.fodder_Prefab = GameObject.CreatePlaceholder("FeedShopItem", typeof(FeetPet_shopController));
+            view.fodder_Prefab = ItemAsset(view.fodder_Prefab, "FeedShopItem", typeof(FeetPet_shopController));
         };
         // the feed-pet friend list: its row prefab is an asset; the rows page six at a time
         LuaFramework.ResourceManager.PrefabSetup["FeetFriendLIstView"] = asset =>
         {
             var view = asset.GetComponent<FeetFriendListView>();
-            UnityEngine.Object.DestroyImmediate(view.itemPref);
-            view.itemPref = GameObject.CreatePlaceholder("FeetFriendItem", typeof(FeetFriendItemController));
-            view.pageScrollView.itemList = new System.Collections.Generic.List<GameObject>();
-            view.pageScrollView.pageProgressMap = new System.Collections.Generic.List<float>();
-            view.pageScrollView.itemsInAPage = 6;
+            view.itemPref = ItemAsset(view.itemPref, "FeetFriendItem", typeof(FeetFriendItemController));
+            Pages(view.pageScrollView, 6);
         };
         SceneManager.RegisterScene(Entry, BuildEntry);
         SceneManager.RegisterScene(Game, BuildGame);
@@ -425,8 +399,7 @@ public static class Scenes
             var lands = asset.GetComponent<LandManager>();
             foreach (var c in new Component[] { lands.enlargePanel, lands.sawPanel, lands.treeStateCtl }) UnityEngine.Object.DestroyImmediate(c.gameObject);
             lands.enlargePanel = null; lands.sawPanel = null; lands.treeStateCtl = null;
-            UnityEngine.Object.DestroyImmediate(lands.landPrefab);
-            lands.landPrefab = GameObject.CreatePlaceholder("land", typeof(LandController));
+            lands.landPrefab = ItemAsset(lands.landPrefab, "land", typeof(LandController));
             var land = lands.landPrefab.GetComponent<LandView>(); // the enlarge sign is the enlarge click
             UnityEngine.Object.DestroyImmediate(land.enlargeSpriteClick.gameObject);
             land.enlargeSpriteClick = land.mEnlargeSign.AddComponent<SpriteClickListener>();
@@ -446,8 +419,7 @@ public static class Scenes
         Place("LandEffectManager", asset =>
         {
             var effects = asset.GetComponent<LandEffectManager>(); // its effect prefab is an asset
-            UnityEngine.Object.DestroyImmediate(effects.landEffectPrefab);
-            effects.landEffectPrefab = GameObject.CreatePlaceholder("landEffect", typeof(LandEffectView));
+            effects.landEffectPrefab = ItemAsset(effects.landEffectPrefab, "landEffect", typeof(LandEffectView));
         }, typeof(LandEffectManager));
         Place("CanvasManager", null, typeof(CanvasManager));
         Place("PromptManager", null, typeof(PromptManager));
@@ -467,6 +439,21 @@ public static class Scenes
         }, typeof(ViewManager), typeof(UiManager));
         // the world buttons are world objects, not among the UI's views (a shown view stops the camera and road clicks)
         ui.GetComponent<UiManager>().worldBtnObj.SetParent(null);
+    }
+
+    /// <summary>A list's item prefab as an asset (not a child of the view) in place of the child the placeholder filled in.</summary>
+    static GameObject ItemAsset(GameObject filled, string name, Type component)
+    {
+        UnityEngine.Object.DestroyImmediate(filled);
+        return GameObject.CreatePlaceholder(name, component);
+    }
+
+    /// <summary>A paged list's empty page state and its page size.</summary>
+    static void Pages(PageScrollView pages, int itemsInAPage)
+    {
+        pages.itemList = new System.Collections.Generic.List<GameObject>();
+        pages.pageProgressMap = new System.Collections.Generic.List<float>();
+        pages.itemsInAPage = itemsInAPage;
     }
 
     /// <summary>A scene object: a placeholder carrying the components, set up by <paramref name="setup"/>, then woken.</summary>
