@@ -55,13 +55,13 @@ public class FriendItemMenuView : UIViewController
                 if (IsInviteStealFriend.isInviteStealFriends[UICache.currSelectFriend.DBId])
                 {
                     //说明可以偷了，要区分之前是否请求过
-                    if (UICache.currSelectFriend.IsInviteTime[UICache.FriendDbid]==0)
+                    if (!UICache.currSelectFriend.IsInviteTime.TryGetValue(UICache.FriendDbid, out int inviteTime) || inviteTime == 0) // no entry on a stranger's farm: not invited yet
                     {
                         ChangeInviteBtn(true);
                     }
                     else
                     {
-                        if (MonoSingleton<GameTimeManager>.Instance.CheckIfNowTimeout(UICache.currSelectFriend.IsInviteTime[UICache.FriendDbid]))
+                        if (MonoSingleton<GameTimeManager>.Instance.CheckIfNowTimeout(inviteTime))
                         {
                             ChangeInviteBtn(true);
                         }

@@ -110,8 +110,9 @@ public class FriendsTests
         Assert.True(Game.Sent("Friends.reqFriendMessageList []"));
         Game.Do("click confirmBtn", "server Friends.onAddFriend [\"成功\", " + Friend(4, "小李", 1) + "]", "server Friends.onDelFriendMessage [4]", "wait 0.2");
         Assert.True(Game.Sent("Friends.reqRespondAddFriend [4,1]"));
-        Assert.Contains("friendListView/itemRoot/FriendItem(Clone)/nicknameText: \"小李\"", Game.Screen);
         Assert.DoesNotContain("nicknameTxt: \"小李\"", Game.Screen);
+        Assert.Contains("friendListView/itemRoot/FriendItem(Clone)/nicknameText: \"小李\"", Game.Do("click listTab", "show"));
+        Game.Do("click requestsTab");
         Game.Do("click FriendMessageItem(Clone)/closeBtn", "click mButtonOK", "server Friends.onDelFriendMessage [5]",
             "server Friends.onAddFriendMessage [" + Request(6, "小周", 1) + "]", "wait 0.2");
         Assert.True(Game.Sent("Friends.reqCancelAddFriend [5]"));
@@ -129,7 +130,8 @@ public class FriendsTests
         Game.Do("click requestsTab", "server Friends.onFriendMessageList [[" + Request(5, "小王", 0) + "], 1]", "click discoverTab", "wait 1.1");
         Assert.Matches("推荐好友于(1小时00分00|0小时59分5[0-9])秒刷新", Game.Screen); // by the phone's clock
         Assert.Contains("nicknameTxt: \"小吴\"", Game.Screen);
-        Assert.Contains("nicknameTxt: \"小王\"", Game.Screen); // clearing the recommendations keeps the requests
+        Assert.Contains("nicknameTxt: \"小王\"", Game.Do("click requestsTab", "show")); // clearing the recommendations keeps the requests
+        Game.Do("click discoverTab");
         Game.Do("click applyBtn", "server Friends.onAddFriend [\"申请成功\", " + Friend(8, "小吴", 0) + "]", "server Friends.onDelFriendApply [8]", "wait 0.2");
         Assert.True(Game.Sent("Friends.reqAddFriend [8,1]"));
         Assert.Contains("已向该玩家发送好友申请", Game.Screen);

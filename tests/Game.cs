@@ -13,6 +13,10 @@ static class Game
     {
         Engine.Reset();
         Model.DeleteAll();
+        GuardianManager.selfModel = GuardianManager.friendModel = null; // the guardians' models are static
+        ARView.isShowing = ARView.isCamWorking = CameraManager.IsEnterAR = false; // so are the AR capture's flags
+        // and the message listeners: the old run's scene objects that listen from Awake (ARView) never removed theirs
+        ((System.Collections.IDictionary)typeof(TMessage).GetField("listeners", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         // the UI's static state as at a program start
         foreach (var f in typeof(UICache).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);

@@ -55,8 +55,6 @@ namespace DG.Tweening
         /// <summary>Yielded from a coroutine: waits until the tween is complete or killed.</summary>
         public IEnumerator WaitForCompletion() { while (!killed) yield return null; }
 
-        public void Kill(bool complete = false) { if (complete) Complete(true); killed = true; }
-
         public void Pause() { if (playing && !killed) { playing = false; onPause?.Invoke(); } }
 
         /// <summary>Sends the tween to its end value and kills it; no effect on infinite loops.</summary>
@@ -97,6 +95,17 @@ namespace DG.Tweening
                 if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
             }
             apply(ease == Ease.Linear ? t : ease == Ease.InQuad ? t * t : t * (2 - t));
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>Kills the tween (completing it first if asked); as in DOTween, a null tween is left alone.</summary>
+        public static void Kill(this Tweener t, bool complete = false)
+        {
+            if (t == null) return;
+            if (complete) t.Complete(true);
+            t.killed = true;
         }
     }
 

@@ -74,6 +74,7 @@ public static class Player
             output = "error: " + e.Message;
         }
         Run(0.1f);
+        foreach (var _ in Shown()) { } // notes the views shown now
         return !Application.QuitRequested;
     }
 
@@ -113,8 +114,13 @@ public static class Player
 
     static string Click(string target)
     {
-        var go = FindObject(target, g => Get<Selectable>(g) != null || Get<IPointerClickHandler>(g) != null);
+        var go = FindObject(target, g => Get<Selectable>(g) != null || Get<IPointerClickHandler>(g) != null || Get<Collider>(g) != null);
         if (go == null) return "nothing to click named " + target;
+        if (Get<Selectable>(go) == null && Get<IPointerClickHandler>(go) == null) // a world object: the pointer pressed on it
+        {
+            Input.SetMouseButtonDown(Camera.main.WorldToScreenPoint(go.transform.position));
+            return "";
+        }
         var toggle = Get<Toggle>(go);
         var button = Get<Button>(go);
         if (toggle != null)
@@ -157,7 +163,10 @@ public static class Player
         return found;
     }
 
-    /// <summary>Every active object that is not inside a hidden view, with its path, in drawing order.</summary>
+    // the views seen shown: one of them whose isShow is false again has been hidden (a list's items are never shown)
+    static readonly HashSet<UIViewController> shownViews = new HashSet<UIViewController>();
+
+    /// <summary>Every active object that is not inside a hidden view or a camera that is off, with its path, in drawing order.</summary>
     public static IEnumerable<(GameObject, string)> Shown()
     {
         var stack = new Stack<(Transform, string)>();
@@ -165,8 +174,10 @@ public static class Player
         while (stack.Count > 0)
         {
             var (t, path) = stack.Pop();
+            if (Get<Camera>(t) is Camera cam && !cam.enabled) continue; // a camera that is off draws nothing of what it holds
             var view = Get<UIViewController>(t);
-            if (view != null && !view.isShow && ViewManager.instance != null && ViewManager.instance._Collection.Contains(view)) continue;
+            if (view != null && view.isShow) shownViews.Add(view);
+            else if (view != null && (shownViews.Contains(view) || ViewManager.instance != null && ViewManager.instance._Collection.Contains(view))) continue;
             yield return (t.gameObject, path);
             for (int i = t.childCount - 1; i >= 0; i--)
             {
@@ -188,7 +199,7 @@ public static class Player
             var text = Get<Text>(go);
             if (text != null && input == null && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
             var image = Get<Image>(go);
-            if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
+            if (image != null && image.enabled && image.sprite != null) parts.Add("sprite " + image.sprite.name);
             var sprite = Get<SpriteRenderer>(go);
             if (sprite != null && sprite.sprite != null) parts.Add("sprite " + sprite.sprite.name);
             var toggle = Get<Toggle>(go);
@@ -197,7 +208,7 @@ public static class Player
             if (slider != null) parts.Add("slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             var button = Get<Button>(go);
             if (button != null) parts.Add(button.interactable ? "button" : "button (off)");
-            else if (Get<IPointerClickHandler>(go) != null) parts.Add("clickable");
+            else if (Get<IPointerClickHandler>(go) != null || Get<Collider>(go) != null) parts.Add("clickable");
             if (parts.Count > 0) sb.Append(path).Append(": ").AppendLine(string.Join(" ", parts));
         }
         return sb.ToString();

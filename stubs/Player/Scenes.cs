@@ -22,11 +22,21 @@ public static class Scenes
             foreach (var name in new[] { "PayPassIpt", "PayConfirmPasswordIpt", "NextBackBtn", "RegisiterBtn" })
                 asset.transform.Find(name).SetParent(asset.transform.Find("NextRoot"));
         };
-        // the HUD's currency texts in the MainView prefab
+        // the HUD's currency texts in the MainView prefab, each with its flash: an image, off until that currency
+        // changes, playing its frames
         LuaFramework.ResourceManager.PrefabSetup["MainView"] = asset =>
         {
             foreach (var name in new[] { "coins", "eCoins", "eggs", "atms", "diamonds", "yuan" })
+            {
                 asset.transform.Find(name).gameObject.AddComponent<EconomicText>().propertyName = name;
+                var flash = asset.transform.Find(name + "/flash").gameObject;
+                flash.AddComponent<UnityEngine.UI.Image>().enabled = false;
+                var frames = flash.AddComponent<SpriteAnimation>();
+                frames.isSingleType = true;
+                frames.sprites = Array.ConvertAll(new[] { 1, 2, 3 }, i => new Sprite { name = "flash" + i });
+                flash.AddComponent<EcononmicImg>().propertyName = name;
+                flash.m_Placeholder = false; // a UI image: its frames go to the image, not to an added sprite renderer
+            }
             var hud = asset.GetComponent<MainView>(); // the red dots' art
             foreach (var dot in new[] { hud.NoticeImag, hud.WishImag }) dot.sprite = new Sprite { name = "redDot" };
             hud.MsgNumText.transform.SetParent(hud.MsgImage.transform); // the unread count sits in its red dot
@@ -350,6 +360,18 @@ public static class Scenes
             view.itemPref = ItemAsset(view.itemPref, "FeetFriendItem", typeof(FeetFriendItemController));
             Pages(view.pageScrollView, 6);
         };
+        // the guardian's log: its item prefab (a log entry) and the entry's row prefab are assets
+        LuaFramework.ResourceManager.PrefabSetup["GuardianLogView"] = asset =>
+        {
+            var view = asset.GetComponent<GuardianLogView>();
+            view.commonMsgItemPref = ItemAsset(view.commonMsgItemPref, "CommonMsgItem", typeof(CommonMsgItemController));
+            var item = view.commonMsgItemPref.GetComponent<CommonMsgItem>();
+            item.commonMsgRowPref = ItemAsset(item.commonMsgRowPref, "CommonMsgRow", typeof(CommonMsgRow));
+        };
+        // the 3D pet and guardian models are clicked through their colliders (FenceManager, RoadManager) and found by
+        // the AR capture's center rays (AR_UI_View): a sphere of 15 model units around the model
+        foreach (var model in Enum.GetNames(typeof(PetType)).Append("guardian"))
+            LuaFramework.ResourceManager.PrefabSetup[model] = asset => asset.AddComponent<SphereCollider>().radius = 15;
         SceneManager.RegisterScene(Entry, BuildEntry);
         SceneManager.RegisterScene(Game, BuildGame);
     }
@@ -416,6 +438,15 @@ public static class Scenes
                 roads.roadRoots.Add(road);
             }
         }, typeof(RoadManager));
+        // the fence's pets and their countdown widgets (an item prefab asset, pooled under content)
+        Place("FenceManager", null, typeof(FenceManager));
+        Place("FenceUIManager", asset =>
+        {
+            var fence = asset.GetComponent<FenceUIManager>();
+            fence.FencePetUIViewPrefab = ItemAsset(fence.FencePetUIViewPrefab, "FencePetUIView", typeof(FencePetUIController));
+            var widget = fence.FencePetUIViewPrefab.GetComponent<FencePetUIView>(); // its countdown and hand show by the pet's state
+            foreach (var c in new Component[] { widget.remainTimeTxt, widget.remaimProgressBar, widget.harvestHandBtn }) c.gameObject.SetActive(false);
+        }, typeof(FenceUIManager));
         Place("LandEffectManager", asset =>
         {
             var effects = asset.GetComponent<LandEffectManager>(); // its effect prefab is an asset
@@ -436,9 +467,35 @@ public static class Scenes
             var worldButtons = asset.GetComponent<UiManager>().worldBtnObj;
             worldButtons.Find("RoomBtnView").gameObject.AddComponent<RoomBtnView>();
             worldButtons.Find("ZlgsBtnIconCrtlView").gameObject.AddComponent<ZlgsBtnIconCrtlView>();
+            asset.transform.Find("GuardianBubbleView").gameObject.AddComponent<GuardianBubbleView>(); // the guardian's speech bubble
+            // the E-coin award after a capture, on the overlay canvas (over the AR camera): its coin frames and stars
+            var award = asset.transform.Find("Canvas_overlay/AR_EcoinsAwardView").gameObject.AddComponent<AR_EcoinsAwardView>();
+            award.spriteAni.sprites = Array.ConvertAll(new[] { 1, 2, 3 }, i => new Sprite { name = "ecoin" + i });
+            award.stars = Enumerable.Range(0, 3).Select(i => award.transform.Find("star" + i).GetComponent<UnityEngine.UI.Image>()).ToList();
         }, typeof(ViewManager), typeof(UiManager));
         // the world buttons are world objects, not among the UI's views (a shown view stops the camera and road clicks)
         ui.GetComponent<UiManager>().worldBtnObj.SetParent(null);
+        // the AR capture: its perspective camera (off until a capture, turned by the phone's gyro) holds the webcam's
+        // quad and the capture's canvas (AR_UI_View's arrows, scan and progress, the success panel, the back buttons);
+        // the pet's root is placed in front of it
+        Place("ARCapture", asset =>
+        {
+            var ar = asset.GetComponent<ARView>();
+            ar.perspectiveCam.enabled = false;
+            ar.perspectiveCam.gameObject.AddComponent<ARTrackCamera>();
+            ar.webCamCarrier_Quad.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            foreach (var t in new Transform[] { ar.webCamCarrier_Quad, ar.UICanvasRT, ar.petFinalTrans }) t.SetParent(ar.perspectiveCam.transform);
+            ar.petFinalTrans.localPosition = new Vector3(0, -100, 1000); // where the caught pet is shown, before the camera
+            foreach (var c in new Component[] { ar.arUIView, ar.successRoot.transform, ar.topPropAnimTrans }) c.transform.SetParent(ar.UICanvasRT);
+            foreach (var c in new Component[] { ar.titleTxt, ar.beltEffect, ar.backBtn0, ar.backBtn1 }) c.transform.SetParent(ar.successRoot.transform);
+            ar.successEffects = new[] { ar.successRoot.transform.Find("effect0"), ar.successRoot.transform.Find("effect1") };
+            ar.successRoot.SetActive(false);
+            var ui = ar.arUIView;
+            ui.arView = ar;
+            ar.backBtn.transform.SetParent(ui.transform);
+            foreach (var c in new Component[] { ui.leftArrow, ui.rightArrow, ui.arrowTipTxt }) c.transform.SetParent(ui.arrowRoot.transform);
+            foreach (var c in new Component[] { ui.scanCircle, ui.scanLine, ui.progressText }) c.transform.SetParent(ui.scanRoot.transform);
+        }, typeof(ARView));
     }
 
     /// <summary>A list's item prefab as an asset (not a child of the view) in place of the child the placeholder filled in.</summary>

@@ -15,10 +15,20 @@ namespace UnityEngine
         public static readonly List<string> Calls = new List<string>();
 
         /// <summary>Java statics and call answers, keyed "class.name" or "name". SetStatic writes here too.</summary>
-        public static readonly Dictionary<string, object> Statics = new Dictionary<string, object>
+        public static readonly Dictionary<string, object> Statics = new Dictionary<string, object>();
+
+        static AndroidBridge() => Reset();
+
+        /// <summary>The phone as it starts: no calls yet, its storage folder, and its rotation sensor (the gyroAngle
+        /// statics, as the app's Java side writes them) reading the phone held upright, facing ahead.</summary>
+        internal static void Reset()
         {
-            ["externalStorageDir"] = StandInSettings.DataFolder,
-        };
+            Calls.Clear();
+            Statics.Clear();
+            Statics["externalStorageDir"] = StandInSettings.DataFolder;
+            Statics["gyroAngleX"] = 0.70710677f;
+            Statics["gyroAngleW"] = -0.70710677f;
+        }
 
         internal static void Record(string cls, string member, object[] args)
         {

@@ -71,6 +71,7 @@ namespace UnityEngine
             Resources.Clear();
             Time.Reset();
             Input.acceleration = Vector3.zero; // the phone lies still again
+            AndroidBridge.Reset(); // and forgets the statics set on it
             Input.EndFrame(); // a key pressed for a frame of the old run would count again once the frame count comes back
             phase = 7;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (Input, GUI): no screen and no touch; the player presses keys through the
-// stand-in extra Input.SetKeyDown and sets Input.acceleration.
+// stand-in extras Input.SetKeyDown and Input.SetMouseButtonDown and sets Input.acceleration.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,13 +26,17 @@ namespace UnityEngine
 
         /// <summary>Stand-in extra: the key counts as pressed (down and held) in the next frame only.</summary>
         public static void SetKeyDown(KeyCode key) => down[key] = Time.frameCount + 1;
-        /// <summary>Stand-in extra: forgets the pressed keys (they also lapse by themselves after their frame).</summary>
-        public static void EndFrame() => down.Clear();
+        /// <summary>Stand-in extra: the left button is pressed with the pointer at <paramref name="position"/> (screen
+        /// pixels) in the next frame only.</summary>
+        public static void SetMouseButtonDown(Vector3 position) { mousePosition = position; mouseFrame = Time.frameCount + 1; }
+        static int mouseFrame = -1;
+        /// <summary>Stand-in extra: forgets the pressed keys and button (they also lapse by themselves after their frame).</summary>
+        public static void EndFrame() { down.Clear(); mouseFrame = -1; }
 
         public static bool GetKeyDown(KeyCode key) => down.TryGetValue(key, out int frame) && frame == Time.frameCount;
         public static bool GetKey(KeyCode key) => GetKeyDown(key);
-        public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => button == 0 && mouseFrame == Time.frameCount;
+        public static bool GetMouseButton(int button) => GetMouseButtonDown(button);
         public static Vector3 mousePosition;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => default;

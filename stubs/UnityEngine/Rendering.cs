@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (cameras, renderers, colliders, animation, textures, sprites, materials,
 // asset bundles, physics): components and assets with stored state; textures keep real pixels, art is blank;
-// camera projections are plain math; physics has no colliders to hit.
+// camera projections are plain math; a ray hits the colliders whose object lies within their reach of it (a sphere
+// collider's scaled radius, else half a unit); Raycast takes the one nearest to the ray.
 using System;
 using System.Collections.Generic;
 
@@ -112,6 +113,11 @@ namespace UnityEngine
         public bool enabled = true;
     }
 
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+    }
+
     public class Collider2D : Behaviour { }
 
     public class PolygonCollider2D : Collider2D
@@ -135,9 +141,44 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // The stand-in scene has no physics colliders, so nothing is ever hit.
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5) { hitInfo = default; return false; }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) => new RaycastHit[0];
+        // The active enabled collider on a layer in the mask, in front of the ray's origin, whose object's position lies
+        // within its reach of the ray; of several, the one the ray passes closest to (the one under the pointer).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
+        {
+            hitInfo = default;
+            float best = float.PositiveInfinity;
+            foreach (var (c, t, d) in Along(ray))
+                if ((layerMask & 1 << c.gameObject.layer) != 0 && t <= maxDistance && d < best)
+                {
+                    best = d;
+                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * t };
+                }
+            return hitInfo.collider != null;
+        }
+
+        // Every such collider along the ray.
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
+        {
+            var ray = new Ray(origin, direction);
+            var hits = new List<RaycastHit>();
+            foreach (var (c, t, d) in Along(ray)) hits.Add(new RaycastHit { collider = c, point = origin + ray.direction * t });
+            return hits.ToArray();
+        }
+
+        // The active enabled colliders in front of the origin within their reach of the ray (a sphere collider's radius
+        // scaled with its object, as in Unity, else half a unit), with their distance along and from the ray.
+        static IEnumerable<(Collider, float, float)> Along(Ray ray)
+        {
+            foreach (var root in Engine.RootObjects)
+                foreach (var c in root.GetComponentsInChildren<Collider>())
+                {
+                    var v = c.transform.position - ray.origin;
+                    var s = c.transform.lossyScale;
+                    float t = Vector3.Dot(v, ray.direction), d = (v - ray.direction * t).magnitude;
+                    float reach = c is SphereCollider sphere ? sphere.radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))) : 0.5f;
+                    if (c.enabled && t >= 0 && d <= reach) yield return (c, t, d);
+                }
+        }
     }
 
     public class AnimationState
