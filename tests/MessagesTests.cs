@@ -69,6 +69,17 @@ public class MessagesTests
     }
 
     [Fact]
+    public void OnAStrangersFarmFromAStealInviteAFriendsMenuOpens()
+    {
+        OpenMessages("Friends.onAllSysMessage [\"普通消息\", [" + Steal + "]]");
+        Game.Do("click acceptBtn", "server Friends.onCheckMessageCanSteal [1, 13]", "server Friends.onCheckCanSteal [[{\"DBID\":2,\"CanSteal\":1}], 9]",
+            "click friendBtn", "server Friends.onOpenFriendList [\"成功\"]", "wait 0.3",
+            "server Friends.onFriendList [[{\"uid\":\"u2\",\"online\":1,\"DBID\":2,\"Name\":\"小红\",\"Icon\":1,\"gender\":2,\"CanSteal\":1,\"Accept\":0,\"CanStroke\":0}], 1]",
+            "wait 0.3", "click FriendItem(Clone)");
+        Assert.Contains("inviteStoleBtn: sprite Button_mid-orange button", Game.Screen); // not invited to farm 9 yet
+    }
+
+    [Fact]
     public void PushMessageToJsonGivesItsFields()
     {
         Assert.Contains("\"messageStr\":\"小明$3\"", new PushMessage(11, "小明$3", 0, PushType.common, 3017, 0).ToJson());
