@@ -619,9 +619,12 @@ public class MessageView : UIViewControllerWithCloseBtn
     void TabChanged(bool isOn)
     {
         if (!isOn) return;
+        bool giftShown = giftRoot.gameObject.activeSelf;
         commonRoot.gameObject.SetActive(commonTgl.isOn);
         consumeRoot.gameObject.SetActive(consumeTgl.isOn);
         giftRoot.gameObject.SetActive(giftTgl.isOn);
+        //邮件页刚显示: 启动各邮件的过期倒计时 (隐藏时已停止)
+        if (giftTgl.isOn && !giftShown) PushMessage.AllType(PushType.gift).ForEach(m => m.NotifyChange(NotifyViewType.update));
         KBEngine.Account.baseCall.Friends.reqReadMessage(commonTgl.isOn ? "普通消息" : consumeTgl.isOn ? "消费记录" : "邮箱奖励");
     }
 

@@ -70,6 +70,8 @@ public class AccountTests
         Game.Do("server Account.onBindAccount [\"成功\"]", "wait 0.5");
         Assert.Contains("LoginView(Clone)/account: input \"13911110005\"", Game.Screen);
         Assert.Equal("", GameService.data.guestAccount);
+        Game.Do("type passWord abc123", "click loginBtn", "wait 0.5"); // the bound phone logs in with its password
+        Assert.Contains("MainView(Clone)/settingBtn", Game.Screen);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class MessagesTests
@@ -6,6 +7,7 @@ public class MessagesTests
     const string Shake = "{\"MesaageUUID\":12,\"MessageID\":3005,\"time\":1766000100,\"Endtime\":0,\"ArgList\":\"7$小红$1900000000$0\"}";
     const string Steal = "{\"MesaageUUID\":13,\"MessageID\":3006,\"time\":1766000200,\"Endtime\":0,\"ArgList\":\"8$小刚$小李$9$0\"}";
     const string Gift = "{\"MesaageUUID\":21,\"MessageID\":6001,\"time\":1766000000,\"Endtime\":1900000000,\"ArgList\":\"1$500$4$1000$周榜第一\"}";
+    const string OneItemGift = "{\"MesaageUUID\":22,\"MessageID\":6001,\"time\":1766000000,\"Endtime\":1900000000,\"ArgList\":\"3$300$周榜第三\"}";
 
     static void Login(bool keepData = false)
     {
@@ -28,17 +30,20 @@ public class MessagesTests
     public void MessageCentreListsLogsAndGiftsAndTakesAGift()
     {
         OpenMessages("Friends.onAllSysMessage [\"普通消息\", [{\"MesaageUUID\":11,\"MessageID\":3017,\"time\":1766000000,\"Endtime\":0,\"ArgList\":\"小明$3\"}]]",
-            "Friends.onAllSysMessage [\"邮箱奖励\", [" + Gift + "]]", "Friends.onReadMessage [2, 0, 1]");
+            "Friends.onAllSysMessage [\"邮箱奖励\", [" + Gift + "," + OneItemGift + "]]", "Friends.onReadMessage [2, 0, 1]");
         Assert.True(Game.Sent("Friends.reqAllSysMessage [\"邮箱奖励\"]"));
         Assert.True(Game.Sent("Friends.reqReadMessage [\"普通消息\"]"));
         Assert.Contains("小明偷走了你3个果实", Game.Screen);
         Assert.Contains("MsgImage/MsgNumText: \"3\"", Game.Screen);
         Game.Do("click giftTgl", "click btn_get", "server Friends.onMessageAward [\"已领取\", 21]", "wait 0.2");
         Assert.True(Game.Sent("Friends.reqMessageAward [21]"));
-        Assert.Contains("txt_num2: \"x10\"", Game.Screen); // e-coins shown /100, the gift kept after a refusal
+        Assert.Contains("item2/txt_num2: \"x10\"", Game.Screen); // e-coins shown /100, the gift kept after a refusal
+        Assert.Equal(2, Regex.Matches(Game.Screen, "txt_time: \"\\d+天\"").Count); // time left, though they came while the tab was hidden
+        Game.Do("click btn_get#1", "server Friends.onMessageAward [\"成功\", 22]", "wait 0.2"); // the one-item mail
+        Assert.True(Game.Sent("Friends.reqMessageAward [22]"));
+        Assert.Contains("领取成功", Game.Screen);
         Game.Do("click btn_get", "server Friends.onMessageAward [\"成功\", 21]", "wait 0.2");
         Assert.DoesNotContain("btn_get", Game.Screen);
-        Assert.Contains("领取成功", Game.Screen);
     }
 
     [Fact]

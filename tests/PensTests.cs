@@ -94,5 +94,6 @@ public class PensTests
         Game.Do("click gotoHomeBtn", "server Farm.onAllFarmInfo [0, [{\"ID\":1}], 1]", "wait 0.1");
         Assert.True(Game.Sent("Farm.reqAllFarmInfo [0]"));
         Assert.Contains("/buyBtn", Game.Screen);
+        Assert.DoesNotContain("progressTxt", Game.Screen); // the friend's countdown left with its bar
     }
 }

@@ -160,24 +160,30 @@ public class ShopTests
         Assert.Contains("notCanComposeBtnShow", Game.Screen);
     }
 
-    [Fact]
-    public void VoucherIsUsedForItsECoinsRefusedOrGivenToAFeedPetFriend()
+    /// <summary>A bag holding one voucher, its tab open in the feed-pet warehouse: its only row is selected at first.</summary>
+    static void OneVoucher(string voucher)
     {
         Game.Start();
         Game.Login();
-        Game.Do("server Land.onServerTime [1700000000]", "server bags.onBags [1, [{\"ItemUID\":41,\"ItemType\":9001,\"ItemNum\":1,\"Property1\":1000}," +
-            "{\"ItemUID\":42,\"ItemType\":9001,\"ItemNum\":1,\"Property1\":500}], 1]", "click FeetPetRoomBtn",
-            "server Farm.onAllFarmInfo [0, [{\"ID\":1}], 1]", "wait 0.1", "click warehouseToggle", "click certificateTab",
-            "click CertificateItem(Clone)#2", "click UseBtn");
+        Game.Do("server Land.onServerTime [1700000000]", "server bags.onBags [1, [" + voucher + "], 1]", "click FeetPetRoomBtn",
+            "server Farm.onAllFarmInfo [0, [{\"ID\":1}], 1]", "wait 0.1", "click warehouseToggle", "click certificateTab");
+    }
+
+    [Fact]
+    public void VoucherIsUsedForItsECoinsRefusedOrGivenToAFeedPetFriend()
+    {
+        OneVoucher("{\"ItemUID\":42,\"ItemType\":9001,\"ItemNum\":1,\"Property1\":500}");
+        Game.Do("click CertificateItem(Clone)", "click UseBtn");
         Assert.Contains("（5个e币）", Game.Screen);
         Game.Do("click mButtonOK", "server bags.onItemInfo [{\"ItemUID\":42,\"ItemType\":9001,\"ItemNum\":1,\"State\":1,\"Property1\":500}]",
             "server bags.onUseItem [\"成功\", 42]", "wait 0.1");
         Assert.True(Game.Sent("bags.reqUseItem [42,1]"));
         Assert.Contains("AwardView(Clone)/ItemParent/AwardItem(Clone)/numTxt: \"x5\"", Game.Screen);
-        Game.Do("click BackBtn", "click CertificateItem(Clone)#1", "click UseBtn", "click mButtonOK", "server bags.onUseItem [\"兑换券已过期\", 41]", "wait 0.1");
+        OneVoucher("{\"ItemUID\":41,\"ItemType\":9001,\"ItemNum\":1,\"Property1\":1000}");
+        Game.Do("click CertificateItem(Clone)", "click UseBtn", "click mButtonOK", "server bags.onUseItem [\"兑换券已过期\", 41]", "wait 0.1");
         Assert.Contains("mTitle: \"兑换券已过期\"", Game.Screen);
         Assert.DoesNotContain("AwardView(Clone)", Game.Screen);
-        Game.Do("click CertificateItem(Clone)#2", "click CertificateItem(Clone)#1", "click GiveFriendBtn", "server Friends.onOpenFriendList [\"成功\"]",
+        Game.Do("click CertificateItem(Clone)", "click GiveFriendBtn", "server Friends.onOpenFriendList [\"成功\"]",
             "server Friends.onFriendList [[{\"uid\":\"u2\",\"online\":1,\"DBID\":2002,\"Name\":\"阿花\",\"Icon\":2,\"gender\":2}], 1]",
             "wait 0.3", "click FeetFriendItem(Clone)", "click mButtonOK",
             "server bags.onDelItem [{\"ItemUID\":41,\"ItemType\":9001,\"ItemNum\":0,\"Property1\":1000}]", "server bags.onGivingItem [\"成功\", 9001]", "wait 0.1");

@@ -30,7 +30,7 @@ public class VisitTests
         Assert.True(Game.Sent("Friends.reqCheckCanSteal [[3],2]"));
         Assert.Contains("land-0/mTree: sprite tree_1002_4", screen); // the friend's lands replace the own ones
         Assert.Contains("MainView(Clone)/nickNameText: \"小红\"", screen);
-        Assert.Contains("MainView(Clone)/friendCoins: \"777\"", screen);
+        Assert.Contains("friendFarmRoot/friendCoins: \"777\"", screen);
         // on to 小刚's farm from 小红's: only the new visit's steal check runs each minute
         Game.Do("click friendBtn", "wait 0.3", "server Friends.onOpenFriendList [\"成功\"]", Friends, "wait 0.3",
             "click FriendItem(Clone)#1", "wait 0.1", "click gotoFarmBtn", "server Land.onAllLandInfo [3, [], 1]", "wait 61");
@@ -40,6 +40,7 @@ public class VisitTests
         Assert.True(Game.Sent("Account.reqData [0]"));
         Assert.Contains("land-0/mLandBg: sprite icon_field_yellow", Game.Screen);
         Assert.DoesNotContain("goHomeBtn", Game.Screen);
+        Assert.DoesNotContain("friendCoins", Game.Screen);
     }
 
     [Theory]

@@ -126,7 +126,7 @@ public static class Player
         if (toggle != null)
         {
             if (!toggle.interactable) return target + " is not interactable";
-            if (!(toggle.isOn && toggle.group != null && !toggle.group.allowSwitchOff)) toggle.isOn = !toggle.isOn;
+            toggle.isOn = !toggle.isOn; // a toggle on in its group comes back on, its callback run again
         }
         else if (button != null)
         {

@@ -40,8 +40,8 @@ public static class Scenes
             var hud = asset.GetComponent<MainView>(); // the red dots' art
             foreach (var dot in new[] { hud.NoticeImag, hud.WishImag }) dot.sprite = new Sprite { name = "redDot" };
             hud.MsgNumText.transform.SetParent(hud.MsgImage.transform); // the unread count sits in its red dot
-            // the friend farm's buttons sit under its root, shown on a friend's farm only
-            foreach (var b in new Component[] { hud.goHomeBtn, hud.stoleAllBtn }) b.transform.SetParent(hud.friendFarmRoot.transform);
+            // the friend farm's buttons and coins sit under its root, shown on a friend's farm only
+            foreach (var b in new Component[] { hud.goHomeBtn, hud.stoleAllBtn, hud.friendCoins }) b.transform.SetParent(hud.friendFarmRoot.transform);
         };
         // the notice panel: the list under noticeRoot; the detail's texts and its buttons under detailsRoot and
         // BtnRoot, both hidden at first; the list item prefab with its three type labels
@@ -113,6 +113,10 @@ public static class Scenes
             // the item looks among its children for its rows: it has none until it shows a message
             for (int i = active.transform.childCount - 1; i >= 0; i--) UnityEngine.Object.DestroyImmediate(active.transform.GetChild(i).gameObject);
             view.awardBoxItemPref = Prefab("AwardBoxItem", typeof(AwardBoxItem), typeof(AwardBoxController));
+            var box = view.awardBoxItemPref.GetComponent<AwardBoxItem>(); // the second reward sits in a frame of its own
+            box.gameObject.m_Placeholder = true; // the frame is a blank child
+            foreach (var c in new Component[] { box.img_icon2, box.img_skin2, box.txt_num2 }) c.transform.SetParent(box.transform.Find("item2"));
+            box.gameObject.m_Placeholder = false;
         };
         // the profile view: the gender toggles in one group; the head icon row is a prefab of its own
         LuaFramework.ResourceManager.PrefabSetup["ModifyUserInfo"] = asset =>
@@ -142,11 +146,13 @@ public static class Scenes
             view.AwardNum.transform.SetParent(asset.transform.Find("AwardNumBox"));
             foreach (var prize in view.wishTreeControls) prize.GetComponent<WishTreeItem>().lightImg.sprite = new Sprite { name = "light" };
         };
-        // the reward popup: its item prefab is an asset
+        // the reward popup: its item prefab is an asset; a voucher's amount sits in the voucher's box
         LuaFramework.ResourceManager.PrefabSetup["AwardView"] = asset =>
         {
             var view = asset.GetComponent<AwardView>();
             view.ObjItem = ItemAsset(view.ObjItem, "AwardItem", typeof(AwardItemController));
+            var item = view.ObjItem.GetComponent<AwardItem>();
+            item.Dhj_NumTxt.transform.SetParent(item.Dhj_obj.transform);
         };
         // the activities panel: two tab toggles in one group, each with its page (公众号, share) and its "new" dot;
         // the share page's claim buttons each hold a label
@@ -320,9 +326,10 @@ public static class Scenes
         {
             var view = asset.GetComponent<FeedPetView>();
             view.ItemPrefabs = ItemAsset(view.ItemPrefabs, "FeedPlace", typeof(FeedPlaceItemController));
-            var pen = view.ItemPrefabs.GetComponent<FeedPlaceView>(); // a pen's bubbles hold their icon and chatter
+            var pen = view.ItemPrefabs.GetComponent<FeedPlaceView>(); // a pen's bubbles hold their icon and chatter, its bar its time left
             pen.siliao.transform.SetParent(pen.thingBubbleObj.transform);
             pen.hungryTxt.transform.SetParent(pen.hungryObj.transform);
+            pen.progressTxt.transform.SetParent(pen.progressBar.transform);
             Pages(view.pageScrollView, 3);
         };
         // the feed warehouse: its three tabs (fodder, props, vouchers) in one group, each with its page and list; the
