@@ -4,7 +4,7 @@ public class PensTests
 {
     /// <summary>Logs in with coins and opens the pens from the room button: pen 1 eating (stage 3, 10 min left), pen 2
     /// hungry, pen 3 empty, pen 4 ripe, pens 5-6 not bought.</summary>
-    static void Pens(int coins = 20000, string items = "")
+    internal static void Pens(int coins = 20000, string items = "")
     {
         Game.Start();
         Game.Login();

@@ -160,13 +160,11 @@ public class ShopTests
         Assert.Contains("notCanComposeBtnShow", Game.Screen);
     }
 
-    /// <summary>A bag holding one voucher, its tab open in the feed-pet warehouse: its only row is selected at first.</summary>
+    /// <summary>The pens with a bag holding one voucher, its tab open in the feed-pet warehouse: its only row is selected at first.</summary>
     static void OneVoucher(string voucher)
     {
-        Game.Start();
-        Game.Login();
-        Game.Do("server Land.onServerTime [1700000000]", "server bags.onBags [1, [" + voucher + "], 1]", "click FeetPetRoomBtn",
-            "server Farm.onAllFarmInfo [0, [{\"ID\":1}], 1]", "wait 0.1", "click warehouseToggle", "click certificateTab");
+        PensTests.Pens(items: voucher);
+        Game.Do("click warehouseToggle", "click certificateTab");
     }
 
     [Fact]

@@ -139,8 +139,8 @@ public static class GameServer
         var method = EntityDef.moduledefs[name[0]].idmethods.Values.First(m => m.name == name[1]);
         var values = JsonDocument.Parse(jsonArgsArray).RootElement.EnumerateArray().ToArray();
         // a bind the server accepts: the phone and password the client last asked to bind log in from now on
-        var bind = Received.LastOrDefault(c => c.Method == "reqBindAccount");
-        if (moduleDotMethod == "Account.onBindAccount" && values[0].GetString() == "成功" && bind != null) RegisterAccount((string)bind.Args[0], (string)bind.Args[1]);
+        if (moduleDotMethod == "Account.onBindAccount" && values[0].GetString() == "成功"
+            && Received.LastOrDefault(c => c.Method == "reqBindAccount") is Call bind) RegisterAccount((string)bind.Args[0], (string)bind.Args[1]);
         var bundle = new Bundle();
         WriteHeader(bundle, module.useMethodDescrAlias, component, method.aliasID);
         for (int i = 0; i < method.args.Count; i++)
