@@ -13,10 +13,14 @@ public class ARToastView : UIView
     public Image bgImg;
     private RectTransform rt { get { return transform as RectTransform; } }
     Tweener tweener;
+    private Color? bgColor, titleColor;
 
     public void Show(string str)
     {
         mTitle.text = str;
+        if (!bgColor.HasValue) { bgColor = bgImg.color; titleColor = mTitle.color; }
+        bgImg.color = bgColor.Value;
+        mTitle.color = titleColor.Value;
         rt.anchoredPosition = Vector2.zero;
         StartCoroutine(ShowAnim(str));
     }
