@@ -18,6 +18,7 @@ public class ARView : UIViewController
     private bool updateDirty = true;
     private bool isChangeScreen;
     private Quaternion baseDeviceRotation;
+    private bool baseRotationSaved;
 
     public Button backBtn, backBtn0, backBtn1;
     public GameObject successRoot;
@@ -81,6 +82,7 @@ public class ARView : UIViewController
         isCamWorking = true;
         isShowing = true;
         isChangeScreen = true;
+        updateDirty = true;
         StartCoroutine(ShowLoadingView());
         
         GameTool.SetScreenPortrait();
@@ -139,7 +141,8 @@ public class ARView : UIViewController
         float canvasZ = 1200f;
         
         perspectiveCam.transform.rotation = Quaternion.Euler(Vector3.zero);
-        baseDeviceRotation = webCamCarrier_Quad.transform.localRotation;
+        if (!baseRotationSaved) { baseDeviceRotation = webCamCarrier_Quad.transform.localRotation; baseRotationSaved = true; }
+        webCamCarrier_Quad.localRotation = baseDeviceRotation;
         webCamCarrier_Quad.localPosition = new Vector3(0, 0, carrierZ);
         Vector2 carrierSize = GetCarrierSizeByZ(carrierZ);
         webCamCarrier_Quad.localScale = new Vector3(-carrierSize.x, -carrierSize.y);
@@ -341,7 +344,7 @@ public class ARView : UIViewController
                 }
                 yield break;
             }
-            yield return Utils.Yield.GetYieldForSeconds(0.02f);
+            yield return null;
         }
     }
 
