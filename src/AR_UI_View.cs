@@ -177,6 +177,10 @@ public class AR_UI_View : UIViewController {
         captureStartTime = Time.time;
         captureTotalTime = 0;
         arView.StopPet();
+        if (captureProgressCoroutine != null)
+        {
+            StopCoroutine(captureProgressCoroutine);
+        }
         captureProgressCoroutine = StartCoroutine(CaptureProgressEffect());
     }
 
@@ -432,6 +436,10 @@ public class AR_UI_View : UIViewController {
         scanRoot.SetActive(true);
         progressText.text = "0%";
         float duration = 2f;
+        if (scanTweener != null)
+        {
+            scanTweener.Kill();
+        }
         scanTweener = DOTween.To((x) => { scanCircle.fillAmount = x; }, 0, 1.0f, duration).SetEase(Ease.Linear)
             .SetLoops(-1).OnUpdate(() => { });
     }
