@@ -262,9 +262,8 @@ public class ActiveMsgItem : UIViewController {
         }
         Debuger.Log("[ Temp ]" + temp);
         if (leftCount == 0 && rightCount == 0 && !string.IsNullOrEmpty(temp)) {
-            temp = str.Substring(str.Length - 2, 2);
-            str1 = str.Substring(0, str.Length - 2);
-            str1 = str3 + str1 + str2;
+            str1 = str3 + temp + str + str2;
+            temp = null;
         }
 
         if (leftCount < rightCount) {//左边的少 在头部添加
