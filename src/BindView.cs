@@ -90,7 +90,7 @@ public class BindView : UIViewControllerWithCloseBtn
             return tip;
             
         }
-        string pattern = @"(^0{0,1}(13[0-9]|15[0-9]|15[0-9]|18[0-9])[0-9]{8}$)";
+        string pattern = @"(^0{0,1}(13[0-9]|14[0-9]|15[0-9]|16[0-9]|17[0-9]|18[0-9]|19[0-9])[0-9]{8}$)";
         bool ismatch = System.Text.RegularExpressions.Regex.IsMatch(AccountIpt.text, pattern);
         if (!ismatch)
         {

@@ -965,10 +965,10 @@ public static List<ItemDesc> GetItemDescsByType()
 
     public static bool IsShoujiHefa(string str)
     {
-        // Accepts an optional leading 0, then 13, 15 or 18 followed by one digit, then exactly
+        // Accepts an optional leading 0, then 13 to 19 followed by one digit, then exactly
         // eight more digits. That is 11 digits, or 12 with the leading 0, and nothing else around
         // them.
-        string regexStr = @"(^0{0,1}(13[0-9]|15[0-9]|15[0-9]|18[0-9])[0-9]{8}$)";
+        string regexStr = @"(^0{0,1}(13[0-9]|14[0-9]|15[0-9]|16[0-9]|17[0-9]|18[0-9]|19[0-9])[0-9]{8}$)";
 
         bool res = Regex.IsMatch(str, regexStr);
 

@@ -61,14 +61,16 @@ public class AccountTests
             "click settingBtn", "wait 0.2");
     }
 
-    [Fact]
-    public void BindingTheGuestGoesBackToLoginWithTheBoundAccount()
+    [Theory]
+    [InlineData("13911110005")]
+    [InlineData("17911110005")] // a 17 number is a phone number too
+    public void BindingTheGuestGoesBackToLoginWithTheBoundAccount(string phone)
     {
         GuestWithSettingsOpened();
-        Game.Do("click bindAccountBtn", "type AccountIpt 13911110005", "type PassIpt abc123", "click BindBtn", "wait 0.2");
-        Assert.True(Game.Sent("Account.reqBindAccount [\"13911110005\",\"abc123\"]"));
+        Game.Do("click bindAccountBtn", "type AccountIpt " + phone, "type PassIpt abc123", "click BindBtn", "wait 0.2");
+        Assert.True(Game.Sent("Account.reqBindAccount [\"" + phone + "\",\"abc123\"]"));
         Game.Do("server Account.onBindAccount [\"成功\"]", "wait 0.5");
-        Assert.Contains("LoginView(Clone)/account: input \"13911110005\"", Game.Screen);
+        Assert.Contains("LoginView(Clone)/account: input \"" + phone + "\"", Game.Screen);
         Assert.Equal("", GameService.data.guestAccount);
         Game.Do("type passWord abc123", "click loginBtn", "wait 0.5"); // the bound phone logs in with its password
         Assert.Contains("MainView(Clone)/settingBtn", Game.Screen);
