@@ -380,14 +380,22 @@ public class Common
         var informtationJavaObject = ajc.CallStatic<AndroidJavaObject>("GetAssetFile", configName, Common.activity);
         if(informtationJavaObject != null)
         {
-            int addr = informtationJavaObject.GetRawObject().ToInt32();
-            if (addr != 0)
+            var addr = informtationJavaObject.GetRawObject();
+            if (addr != IntPtr.Zero)
             {
                 byte[] bytes = AndroidJNIHelper.ConvertFromJNIArray<byte[]>(informtationJavaObject.GetRawObject());
                 onDone(Common.Decrypt(bytes, secret));
             }
+            informtationJavaObject.Dispose();
         }
+        ajc.Dispose();
         yield break;
+    }
+
+    [Serializable]
+    private class CountryInfo
+    {
+        public string geoplugin_countryCode;
     }
 
     public static bool fetchingCountryCode;
@@ -418,13 +426,14 @@ public class Common
         {
             if (www.error == null)
             {
-                var countryInfo = JsonUtility.FromJson<Dictionary<string, object>>(www.text);
-                countryCode = (string)countryInfo["geoplugin_countryCode"];
+                var countryInfo = JsonUtility.FromJson<CountryInfo>(www.text);
+                countryCode = countryInfo.geoplugin_countryCode;
             }
         }
         catch
         {
         }
+        www.Dispose();
     }
 
 

@@ -59,7 +59,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly string className;
         public AndroidJavaObject(string className, params object[] args)
@@ -85,6 +85,7 @@ namespace UnityEngine
         }
         public void Set<T>(string fieldName, T val) => AndroidBridge.Record(className, "Set", new object[] { fieldName, val });
         public IntPtr GetRawObject() => IntPtr.Zero;
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
