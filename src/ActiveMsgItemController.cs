@@ -10,7 +10,10 @@ public class ActiveMsgItemController : Controller
     protected override void OnModelChanged(NotifyViewType type)
     {
         Loom.QueueOnMainThread(()=>
-            ViewInstance<ActiveMsgItem>().UpdateView(model, type)
+        {
+            if (this == null || model == null) return;
+            ViewInstance<ActiveMsgItem>().UpdateView(model, type);
+        }
         , 0);
     }
 

@@ -10,7 +10,10 @@ public class CommonMsgItemController : Controller
     protected override void OnModelChanged(NotifyViewType type)
     {
         Loom.QueueOnMainThread(()=>
-            ViewInstance<CommonMsgItem>().UpdateView(model, type)
+        {
+            if (this == null || model == null) return;
+            ViewInstance<CommonMsgItem>().UpdateView(model, type);
+        }
         , 0);
     }
 
