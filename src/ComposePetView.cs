@@ -60,6 +60,9 @@ public class ComposePetView : UIViewController
         RemoveButtonAllListeners(closeBtn);
 
         RemoveButtonAllListeners(composeBtn);
+
+        RemoveButtonAllListeners(sucessComposeConfirmBtn);
+        RemoveButtonAllListeners(notCanComposeBtnShow.GetComponent<Button>());
     }
 
     public void Compose()
