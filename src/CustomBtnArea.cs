@@ -34,7 +34,9 @@ public class CustomBtnArea : Image
 
     public override bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera)
     {
-        return polygonCollider2D.OverlapPoint(Camera.main.ScreenToWorldPoint(screenPoint));
+        Vector3 point;
+        return RectTransformUtility.ScreenPointToWorldPointInRectangle(rectTransform, screenPoint, eventCamera, out point)
+            && polygonCollider2D.OverlapPoint(point);
 
     }
 }

@@ -65,5 +65,12 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(w);
             return true;
         }
+
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
+            if (cam) worldPoint = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, Vector3.Dot(rect.position - cam.transform.position, cam.transform.forward)));
+            return true;
+        }
     }
 }
