@@ -46,8 +46,12 @@ public class EasySerializer
         Stream saveFileStream = File.Open (filePath, FileMode.Create);
         var binaryFormatter = new BinaryFormatter();
         binaryFormatter.Binder = new VersionDeserializationBinder();
-        binaryFormatter.Serialize(saveFileStream, serializableObject);
-        saveFileStream.Close();
+        try {
+            binaryFormatter.Serialize(saveFileStream, serializableObject);
+        }
+        finally {
+            saveFileStream.Close();
+        }
     }
     
     // Create a C# object from file.
@@ -71,8 +75,13 @@ public class EasySerializer
 
         var binaryFormatter = new BinaryFormatter();
         binaryFormatter.Binder = new VersionDeserializationBinder();
-        object returnObject = (object)binaryFormatter.Deserialize (openFileStream);
-        openFileStream.Close ();
+        object returnObject = null;
+        try {
+            returnObject = (object)binaryFormatter.Deserialize (openFileStream);
+        }
+        finally {
+            openFileStream.Close ();
+        }
 
         return returnObject;
 
