@@ -11,25 +11,20 @@ public class ExchangeTankView : UIViewController
     protected override void OnEnable()
     {
         this.UpdateShow();
-        AddButtonListener(confirmBtn, () =>
-        {
-            Hide();
-        });
-        AddButtonListener(cancelBtn, () =>
-        {
-            Hide();
-        });
+        AddButtonListener(confirmBtn, OnHideClicked);
+        AddButtonListener(cancelBtn, OnHideClicked);
     
     }
     protected override void OnDisable()
     {
-        RemoveButtonListener(confirmBtn, () =>
-        {
-        });
-        RemoveButtonListener(cancelBtn, () =>
-        {
-        });
+        RemoveButtonListener(confirmBtn, OnHideClicked);
+        RemoveButtonListener(cancelBtn, OnHideClicked);
         
+    }
+
+    private void OnHideClicked()
+    {
+        Hide();
     }
 
     public void UpdateShow()
