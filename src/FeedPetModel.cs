@@ -35,7 +35,7 @@ public class FeedPetModel : Model, IComparable<FeedPetModel>
     {
         get
         {
-            if (_landSeedDesc == null)
+            if (_landSeedDesc == null || _landSeedDesc.ItemID != itemId)
             {
                 _landSeedDesc = GameService.data.landSeedDescList.Find(desc => desc.ItemID == itemId);
             }
@@ -242,7 +242,7 @@ public class FeedPetModel : Model, IComparable<FeedPetModel>
         {
             return this.placeIndex.CompareTo(target.placeIndex);
         }
-        return 1;
+        return 0;
     }
 
     public static FeedPetModel GetFeedModelFromItemId(int placeId)
