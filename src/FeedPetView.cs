@@ -91,6 +91,7 @@ public class FeedPetView : UIViewControllerWithCloseBtn {
         pageScrollView.currPage = 0;
         leftBtn.gameObject.SetActive(false);
         refreshLeftRightBtnRunning = false;
+        if (refreshLeftRightBtnCoroutine != null) StopCoroutine(refreshLeftRightBtnCoroutine);
         base.Hide();
     }
 
@@ -120,6 +121,7 @@ public class FeedPetView : UIViewControllerWithCloseBtn {
     }
 
     bool refreshLeftRightBtnRunning;
+    Coroutine refreshLeftRightBtnCoroutine;
     void FixedUpdate()
     {
         if (!isShow) { return; }
@@ -127,7 +129,7 @@ public class FeedPetView : UIViewControllerWithCloseBtn {
         {
             return;
         }
-        StartCoroutine(RefreshLeftRightBtn());
+        refreshLeftRightBtnCoroutine = StartCoroutine(RefreshLeftRightBtn());
 
     }
 

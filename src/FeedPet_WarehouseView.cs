@@ -177,7 +177,7 @@ public class FeedPet_WarehouseView : UIViewControllerWithCloseBtn {
         item.transform.SetAsLastSibling();
         item.BindModel(itemModel);
         itemModel.NotifyChange(notifyViewType);
-        item.GetComponent<Toggle>().group = toggleGroupCertif;
+        item.GetComponent<Toggle>().group = toggleGroupFodder;
         return item;
     }
     public FeedPetWarehouseCertificiItemController GenItem(ItemModel modle, Utils.ObjPool<FeedPetWarehouseCertificiItemController> objPool) {
@@ -232,6 +232,11 @@ public class FeedPet_WarehouseView : UIViewControllerWithCloseBtn {
     }
     void SetLeftRightBtn()
     {
+        if (refreshLeftRightBtnCoroutine != null)
+        {
+            StopCoroutine(refreshLeftRightBtnCoroutine);
+            refreshLeftRightBtnCoroutine = null;
+        }
         pageScrollView.Init(true);
         pageScrollView.currPage = 0;
         leftBtn.gameObject.SetActive(false);
@@ -308,6 +313,7 @@ public class FeedPet_WarehouseView : UIViewControllerWithCloseBtn {
     }
   
     bool refreshLeftRightBtnRunning;
+    Coroutine refreshLeftRightBtnCoroutine;
     private void AddCertificateItem(AddItemViewMsg msg)
     {
         if (ItemDesc.GetItemDescByItemId(msg.model.itemId).itemInfoType == ItemInfoType.certificate)
@@ -327,7 +333,7 @@ public class FeedPet_WarehouseView : UIViewControllerWithCloseBtn {
         {
             return;
         }
-        StartCoroutine(RefreshLeftRightBtn());
+        refreshLeftRightBtnCoroutine = StartCoroutine(RefreshLeftRightBtn());
     }
 
     IEnumerator RefreshLeftRightBtn()
