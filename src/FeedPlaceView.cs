@@ -29,6 +29,7 @@ public class FeedPlaceView : UIViewController
 
     public FeedPetModel feedPetModel;
     private int stateNow;
+    private Coroutine hungryCo;
 
     Vector2[] imgsayPos;
 
@@ -391,7 +392,8 @@ public class FeedPlaceView : UIViewController
                         siliao.transform.localScale = new Vector3(0.6f, 0.6f, 1);
                         if (gameObject.activeInHierarchy)
                         {
-                            StartCoroutine(SetHungryAbout());
+                            if (hungryCo != null) StopCoroutine(hungryCo);
+                            hungryCo = StartCoroutine(SetHungryAbout());
                         }
                     }
                     else
@@ -581,7 +583,11 @@ public class FeedPlaceView : UIViewController
     protected override void OnEnable()
     {
         base.OnEnable();
-        StartCoroutine(SetHungryAbout());
+        if (farmState == FarmState.mine)
+        {
+            if (hungryCo != null) StopCoroutine(hungryCo);
+            hungryCo = StartCoroutine(SetHungryAbout());
+        }
         AddButtonListener(buyBtn, buyBtnClick);
         petBtn.onClick.AddListener(petBtnClick);
         AddButtonListener(FeetBut, FeetBtnClick);
@@ -596,6 +602,16 @@ public class FeedPlaceView : UIViewController
         base.OnDisable();
         hungryObj.SetActive(false);
         StopAllCoroutines();
+        hungryCo = null;
+        if (feedPetModel != null && feedPetModel.isPlayingfumo)
+        {
+            siliao.transform.DOKill();
+            feedPetModel.isPlayingfumo = false;
+            bgfumo.enabled = true;
+            siliao.transform.localPosition = siliaoPos[0];
+            siliaoAni.SetActive(false);
+            KBEngine.Account.baseCall.Farm.reqStroke((uint) feedPetModel.placeIndex, (ulong) UICache.FriendDbid);
+        }
         RemoveButtonListener(buyBtn, buyBtnClick);
         petBtn.onClick.RemoveListener(petBtnClick);
         RemoveButtonListener(FeetBut, FeetBtnClick);
