@@ -60,7 +60,7 @@ public class FenceBehaviour : CharBehaviour {
 
 
     void MoveTowards( Vector3 targetLocalPos , float walkDuration ) {
-        DOTween.Kill( moveTweener , false );
+        if ( moveTweener != null ) moveTweener.Kill( false );
         transform.LookAt( transform.parent.TransformPoint( targetLocalPos ) );
         GetComponent<PetView>().Play( "walk" );
         moveTweener = transform.DOLocalMove( targetLocalPos , walkDuration , false ).SetEase( Ease.Linear );
@@ -69,19 +69,19 @@ public class FenceBehaviour : CharBehaviour {
     public override void Stop() {
         wandering = false;
         if ( moveTweener != null ) {
-            DOTween.Kill( moveTweener , false );
+            if ( moveTweener != null ) moveTweener.Kill( false );
         }
         transform.DOKill( false );
         StopAllCoroutines();
     }
 
     void DoIdle() {
-        DOTween.Kill( moveTweener , false );
+        if ( moveTweener != null ) moveTweener.Kill( false );
         GetComponent<PetView>().Play( "idle" );
     }
     void OnDisable() {
         CancelInvoke( "StartTowards" );
-        DOTween.Kill( moveTweener , false );
+        if ( moveTweener != null ) moveTweener.Kill( false );
         StopAllCoroutines();
     }
 }
