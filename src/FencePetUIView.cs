@@ -32,7 +32,7 @@ public class FencePetUIView : UIViewController
             petModel = (PetModel) model;
             RefreshUI();
         }
-        else if (type == NotifyViewType.update)
+        else if (type == NotifyViewType.update || type == NotifyViewType.hide)
         {
             RefreshUI();
         }
