@@ -150,7 +150,7 @@ public class FirstLoginConfigView : UIViewController
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            _path = "file:///" + LuaFramework.Util.DataPath + "GameData/SensitiveWords1.txt";
+            _path = LuaFramework.Util.DataPath + "GameData/SensitiveWords1.txt";
         }
         else
         {
