@@ -195,14 +195,16 @@ public class ForgetView : UIViewController
         yield return www.Send();
         TMessage.Notify<HideComunicationSpinMsg>();
 
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Debuger.Log(www.error);
+            www.Dispose();
         }
         else
         {
             SmsRet smsRet = JsonUtility.FromJson<SmsRet>(www.downloadHandler.text);
             Debuger.LogFormat("SmsRet:{0} time:{1}", www.downloadHandler.text,Time.time);
+            www.Dispose();
             UIViewSingleton<ToastManager>.Instance.Show(smsRet.error, TOAST_TYPE.landscape);
             if (smsRet.status == 1)
             {
@@ -244,16 +246,18 @@ public class ForgetView : UIViewController
         yield return www.Send();
         TMessage.Notify<HideComunicationSpinMsg>();
 
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             Debuger.Log(www.error);
+            www.Dispose();
             yield break;
         }
 
         SmsRegisiter smsRet = JsonUtility.FromJson<SmsRegisiter>(www.downloadHandler.text);
         Debuger.LogFormat("SmsRet:{0} time:{1}", www.downloadHandler.text, Time.time);
+        www.Dispose();
 
-        if (smsRet.error.Contains("重置"))
+        if (!string.IsNullOrEmpty(smsRet.error) && smsRet.error.Contains("重置"))
         {
             smsRet.error = smsRet.error.Replace("重置", "修改");
         }
