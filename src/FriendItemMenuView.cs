@@ -156,7 +156,7 @@ public class FriendItemMenuView : UIViewController
     {
         Debuger.Log("xxxxxxxxxxxxxxxxxxxxxxxxxxxx");
         inviteStoleBtn.interactable = true;
-        Utils.SetFadeEffect(true, inviteStoleBtn.gameObject, MonoSingleton<ResMgr>.Instance.greyMaterial);
+        Utils.SetFadeEffect(false, inviteStoleBtn.gameObject, MonoSingleton<ResMgr>.Instance.greyMaterial);
     }
 
     void Hide(HideFriendItemMenuMsg msg)
