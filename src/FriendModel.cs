@@ -92,6 +92,7 @@ public class FriendModel : Model, IComparable<FriendModel>
         this.nickname = info.Name;
         this.icon = (int)info.Icon;
         this.Gender = info.gender;
+        _gi = null;
         this.Online = info.online;
         this.Stolencode = info.CanSteal;
         this.CanStroke = info.CanStroke;
@@ -148,7 +149,7 @@ public class FriendModel : Model, IComparable<FriendModel>
         }
         else
         {
-            aa = 1;
+            aa = 0;
         }
 
         return aa;

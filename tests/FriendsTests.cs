@@ -74,7 +74,7 @@ public class FriendsTests
     {
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         OpenPanel("Land.onServerTime [" + now + "]");
-        OpenList(Friend(2, "小红", 1), Friend(3, "小刚", 1));
+        OpenList(Friend(3, "小刚", 1), Friend(2, "小红", 1));
         Game.Do("click FriendItem(Clone)", "wait 0.1"); // the last row
         Assert.Contains("FriendItemMenuView(Clone)/giveLandBtn", Game.Screen);
         Assert.DoesNotContain("inviteStoleBtn", Game.Screen);

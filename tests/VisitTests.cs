@@ -4,8 +4,8 @@ using Xunit;
 
 public class VisitTests
 {
-    const string Friends = "server Friends.onFriendList [[{\"uid\":\"u2\",\"online\":1,\"DBID\":2,\"Name\":\"小红\",\"Icon\":1,\"gender\":2,\"CanSteal\":1,\"Accept\":0,\"CanStroke\":0}," +
-        "{\"uid\":\"u3\",\"online\":1,\"DBID\":3,\"Name\":\"小刚\",\"Icon\":1,\"gender\":2,\"CanSteal\":0,\"Accept\":0,\"CanStroke\":0}], 1]";
+    const string Friends = "server Friends.onFriendList [[{\"uid\":\"u3\",\"online\":1,\"DBID\":3,\"Name\":\"小刚\",\"Icon\":1,\"gender\":2,\"CanSteal\":0,\"Accept\":0,\"CanStroke\":0}," +
+        "{\"uid\":\"u2\",\"online\":1,\"DBID\":2,\"Name\":\"小红\",\"Icon\":1,\"gender\":2,\"CanSteal\":1,\"Accept\":0,\"CanStroke\":0}], 1]";
 
     /// <summary>An account login (dbid 7) with one own plot, then 小红's (dbid 2) farm with a tree to steal from, through the friend list.</summary>
     static void Visit()
