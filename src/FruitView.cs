@@ -78,6 +78,7 @@ public class FruitView : UIViewController
         itemModel = model;
         currencyName.text = GetBiName;
         fruitNum.text = itemModel.num.ToString() + "个";
+        iptField.text = string.Empty;
         title.text = string.Format("(注：1个{0}≈{1}个{2})", itemModel.itemDesc.ItemName, this.FruitToBi, GetBiName);
     }
     void btnYesClick()
@@ -106,17 +107,18 @@ public class FruitView : UIViewController
     void iptEndChanged(string num)
     {
         string toastStr = string.Empty;
+        int value;
         if (string.IsNullOrEmpty(num))
         {
             toastStr = "输入框不能为空";
             this.iptField.text = "1";
         }
-        else if (int.Parse(num) == 0)
+        else if (!int.TryParse(num, out value) || value <= 0)
         {
             toastStr = "不可为0";
             this.iptField.text = "1";
         }
-        else if (int.Parse(num) > itemModel.num)
+        else if (value > itemModel.num)
         {
             toastStr = "输入值不可大于拥有值";
             this.iptField.text = this.itemModel.num.ToString();
