@@ -70,6 +70,10 @@ public class GameService : NetService {
             Debuger.Log("自动重连开始");
 
             TMessage.Notify<ShowComunicationSpinMsg>(null);
+            if (autoReloginCoroutine != null)
+            {
+                StopCoroutine(autoReloginCoroutine);
+            }
 
             // Each try fires reloginBaseapp. The 1.5 and count: 8 arguments set the spacing and
             // number of tries. The second callback is the failure path: it clears autoRelogin,
