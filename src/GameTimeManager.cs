@@ -32,6 +32,10 @@ public class GameTimeManager : MonoSingleton<GameTimeManager>
 	{
         TMessage.AddListener<GetServerTimeMsg>(OnGetServTimeMsg);
 	}
+	void OnDisable ()
+	{
+        TMessage.RemoveListener<GetServerTimeMsg>(OnGetServTimeMsg);
+	}
     private void OnGetServTimeMsg(GetServerTimeMsg msg)
     {
         DateTime lastDateTime = Utils.TimestampToDateTime(msg.iValue);
