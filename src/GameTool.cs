@@ -318,8 +318,8 @@ public static List<ItemDesc> GetItemDescsByType()
             // fails.
             if (dbids.Count == 1)
             {
-                string[] temp = payload_new.Split('(');
-                string[] temp1 = temp[1].Split(')');
+                string[] temp = payload_new.Split(new[] { '(' }, 2);
+                string[] temp1 = temp[1].Split(new[] { ')' }, 2);
                 payload_new = temp[0] + nickname + temp1[1];
                
                 Debuger.Log("nickname:" +nickname + "str" + payload_new);
@@ -725,6 +725,14 @@ public static List<ItemDesc> GetItemDescsByType()
                 byte[] buffer = new byte[fs.Length - 54];
                 fs.Read(header, 0, 54);
                 fs.Read(buffer, 0, buffer.Length);
+                // Bitmap pixels are stored blue-green-red, so the first and third byte of each
+                // pixel are exchanged to get red-green-blue order.
+                for (int i = 0; i + 2 < buffer.Length; i += 3)
+                {
+                    byte b = buffer[i];
+                    buffer[i] = buffer[i + 2];
+                    buffer[i + 2] = b;
+                }
                 int width = 0;
                 int height = 0;
                 try
