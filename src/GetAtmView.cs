@@ -134,6 +134,11 @@ public class GetAtmView : UIViewControllerWithCloseBtn
         {
             return result = "提取金额不可为空";
         }
+        uint amount;
+        if (!uint.TryParse(numIpt.text, out amount))
+        {
+            return result = "提取金额输入不正确";
+        }
         return result;
     }
 
@@ -145,11 +150,17 @@ public class GetAtmView : UIViewControllerWithCloseBtn
             CoreFramework.UIViewSingleton<ToastManager>.Instance.Show("提取金额不可为空", TOAST_TYPE.landscape, false);
             return;
         }
-        if (long.Parse(num) == 0)
+        long value;
+        if (!long.TryParse(num, out value))
+        {
+            CoreFramework.UIViewSingleton<ToastManager>.Instance.Show("提取金额输入不正确", TOAST_TYPE.landscape, false);
+            return;
+        }
+        if (value == 0)
         {
             numIpt.text = "1";
         }
-        if (long.Parse(num) > UserInfo.instance.atms)
+        if (value > UserInfo.instance.atms)
         {
             CoreFramework.UIViewSingleton<ToastManager>.Instance.Show("超过当前拥有值", TOAST_TYPE.landscape, false);
             numIpt.text = (long)UserInfo.instance.atms+"";
