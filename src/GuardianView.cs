@@ -19,9 +19,11 @@ public class GuardianView : CharView
     }
 
     private bool isShow;
+    private CoreFramework.Model _boundModel;
     public override void UpdateView(CoreFramework.Model model, NotifyViewType type)
     {
         Debuger.Log("guardianView UpdateView:"+type);
+        _boundModel = model;
         if (type == NotifyViewType.show)
         {
             StopBehaviours();
@@ -65,6 +67,7 @@ public class GuardianView : CharView
             StopBehaviours();
             MonoSingleton<ResMgr>.Instance.guardianPool.CacheToBackEnd(this.ControllerInstance<GuardianController>());
             this.ControllerInstance<GuardianController>().UnBindModel();
+            _boundModel = null;
         }
     }
 
@@ -78,7 +81,8 @@ public class GuardianView : CharView
 
     private void Update()
     {
-        if (GuardianManager.selfModel.worldPos != transform.position)
+        if (_boundModel != null && object.ReferenceEquals(_boundModel, GuardianManager.selfModel)
+            && GuardianManager.selfModel.worldPos != transform.position)
         {
             GuardianManager.selfModel.worldPos = transform.position;
         }
