@@ -153,7 +153,7 @@ public class HardwareInterfaceManager : MonoSingleton<HardwareInterfaceManager>
             filename = filename.Replace("\\", "/");
             int last = filename.LastIndexOf('/');
             int dot = filename.LastIndexOf('.');
-            if (dot > -1 && dot < filename.Length) {
+            if (dot > last && dot < filename.Length) {
                 return filename.Substring(last + 1, dot - last - 1);
             }
         }
@@ -227,17 +227,20 @@ public class HardwareInterfaceManager : MonoSingleton<HardwareInterfaceManager>
             return false;
         }
 
-        // Any existing destination is deleted before the move because File.Move will not
-        // overwrite. The destination folder is created if needed.
+        // An existing destination is overwritten by a copy and the source then deleted, because
+        // File.Move will not overwrite. The destination folder is created if needed.
         FileInfo fileInfo = new FileInfo(to);
-        if (fileInfo.Exists)
-            fileInfo.Delete();
 
         if (!fileInfo.Directory.Exists)
             fileInfo.Directory.Create();
 
         try {
-            File.Move(from, to);
+            if (fileInfo.Exists) {
+                File.Copy(from, to, true);
+                File.Delete(from);
+            } else {
+                File.Move(from, to);
+            }
         } catch (System.Exception e) {
             Debug.LogException(e);
             return false;
