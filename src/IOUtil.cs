@@ -59,7 +59,7 @@ public static class IOUtil
 
     public static byte[] StringToBytes(string str)
     {
-        // Encodes as UTF-8, while BytesToString decodes as ASCII.
+        // Encodes as UTF-8, which BytesToString also decodes as UTF-8.
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str);
         return bytes;
     }
@@ -78,7 +78,7 @@ public static class IOUtil
             // afterwards; Trim then strips NUL padding from both ends.
             Array.Reverse(bytes);
         }
-        return System.Text.Encoding.ASCII.GetString(bytes).Trim('\0');
+        return System.Text.Encoding.UTF8.GetString(bytes).Trim('\0');
     }
 
     // 写入文件字节数组无须关心大小端 已经内置
@@ -155,7 +155,12 @@ public static class IOUtil
     public static decimal ReadDemical(FileStream fs)
     {
         byte[] by = Read(fs, 16);
-        return Convert.ToDecimal(by);
+        int[] bits = new int[4];
+        for (int i = 0; i < 4; i++)
+        {
+            bits[i] = System.BitConverter.ToInt32(by, i * 4);
+        }
+        return new decimal(bits);
     }
 
     public static string ReadString(FileStream fs, int len)
@@ -169,7 +174,14 @@ public static class IOUtil
     public static byte[] Read(Stream ms, int len)
     {
         byte[] bytes = new byte[len];
-        ms.Read(bytes, 0, len);
+        int total = 0;
+        while (total < len)
+        {
+            int n = ms.Read(bytes, total, len - total);
+            if (n <= 0)
+                throw new EndOfStreamException();
+            total += n;
+        }
         // Puts stored big-endian data into host order for BitConverter; on a big-endian host the
         // bytes are used as read.
         if (BitConverter.IsLittleEndian)
@@ -279,9 +291,9 @@ public static class IOUtil
 
     public static void CopySection(Stream input, string targetFile, int length, byte[] buffer)
     {
-        // File.OpenWrite does not truncate, so an existing longer target keeps its bytes beyond
-        // the copied section.
-        using (Stream output = File.OpenWrite(targetFile))
+        // File.Create truncates an existing target, so no old bytes remain beyond the copied
+        // section.
+        using (Stream output = File.Create(targetFile))
         {
             int bytesread = 1;    // to prevent an infinit loop on corrupt or empty streams    
             try
@@ -296,9 +308,10 @@ public static class IOUtil
             }
             catch (Exception e)
             {
-                // The exception is swallowed; the using block still closes output, so a partial
-                // file may remain.
+                // The exception is logged and rethrown; the using block still closes output, so a
+                // partial file may remain.
                 Debuger.Log(e.Message);
+                throw;
             }
         }
     }
@@ -378,6 +391,8 @@ public static class IOUtil
             // Reads in chunks of at most the buffer size and subtracts the count actually read.
             int maxRead = Math.Min(buffer.Length, numBytes);
             int bytesActuallyRead = src.Read(buffer, 0, maxRead);
+            if (bytesActuallyRead == 0)
+                throw new EndOfStreamException();
             dst.Write(buffer, 0, bytesActuallyRead);
             numBytes -= bytesActuallyRead;
         }
