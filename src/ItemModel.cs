@@ -86,7 +86,7 @@ public class ItemModel : Model
     {
         get
         {
-            return ItemModel.All.Find(x => x.itemId == UserInfo.instance.skin);
+            return UserInfo.instance.skin == 0 ? null : ItemModel.All.Find(x => x.uuid == UserInfo.instance.skin);
         }
     }
 
