@@ -44,14 +44,14 @@ public class JsonUtils
         json = json.Remove(json.Length - 1, 1);
         while (true)
         {
-            // The split is purely textual: [{"x":1},{"y":2}] is stripped to {"x":1},{"y":2}, "},{"
-            // is found at 6, {"x":1} is taken and 8 characters removed, leaving {"y":2}. Any "},{"
-            // inside an element splits it too.
-            int type = json.IndexOf("},{");
+            // The split is at commas outside nested brackets and strings: [{"x":1},{"y":2}] is
+            // stripped to {"x":1},{"y":2}, the comma is found at 7, {"x":1} is taken and 8
+            // characters removed, leaving {"y":2}.
+            int type = IndexOfTopLevelComma(json);
             if (type != -1)
             {
-                myList.Add(json.Substring(0, type + 1));
-                json = json.Remove(0, type + 2);
+                myList.Add(json.Substring(0, type));
+                json = json.Remove(0, type + 1);
             }
             else
             {
@@ -60,6 +60,26 @@ public class JsonUtils
             }
         }
         return myList;
+    }
+
+    private static int IndexOfTopLevelComma(string json)
+    {
+        int depth = 0;
+        bool inString = false;
+        for (int i = 0; i < json.Length; i++)
+        {
+            char c = json[i];
+            if (inString)
+            {
+                if (c == '\\') i++;
+                else if (c == '"') inString = false;
+            }
+            else if (c == '"') inString = true;
+            else if (c == '{' || c == '[') depth++;
+            else if (c == '}' || c == ']') depth--;
+            else if (c == ',' && depth == 0) return i;
+        }
+        return -1;
     }
 
     public static int ParseJsonToInt(JsonData jd)
