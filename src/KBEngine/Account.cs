@@ -27,7 +27,7 @@ namespace KBEngine
             Event.fireOut("onLoginSuccessfully", KBEngineApp.app.entity_uuid, this.id, this);
 
             Debuger.Log("remove models:" + Model.GetAll<LandModel>().Count);
-            Debuger.LogFormat("Account00 __init__  username:{0} pwd:{1} logintType:{2} UserInfo.instance null:{3} Time:{4}", KBEngineApp.app.username, KBEngineApp.app.password, GameService.state.loginType, UserInfo.instance == null, Time.time);
+            Debuger.LogFormat("Account00 __init__  username:{0} logintType:{1} UserInfo.instance null:{2} Time:{3}", KBEngineApp.app.username, GameService.state.loginType, UserInfo.instance == null, Time.time);
 
             getSkin();
 
