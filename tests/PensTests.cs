@@ -30,6 +30,8 @@ public class PensTests
         Assert.True(Game.Sent("Farm.reqGetAward [4]"));
         Assert.True(Game.Sent("Farm.reqBuyFarm [5]"));
         Assert.Contains("金鸡收获成功", Game.Screen);
+        Game.Do("server Farm.onBuyFarm [\"游戏币不足\"]", "wait 0.1"); // a refused purchase says why
+        Assert.Contains("游戏币不足", Game.Screen);
         Game.Do("server Account.onData [{\"name\":\"小农\",\"gender\":1,\"Icon\":1,\"money\":5000}, 1]", "click buyBtn#2", "click mButtonOK", "wait 0.1");
         Assert.False(Game.Sent("Farm.reqBuyFarm [6]"));
         Assert.Contains("ShopView(Clone)/toggle_coins: [x]", Game.Screen);

@@ -67,7 +67,14 @@ namespace KBEngine
         {
             Debuger.Log("onBuyFarm:arg1=" + arg1);
 
-            Loom.QueueOnMainThread(() => UIViewSingleton<ToastManager>.Instance.Show("饲养位购买成功", TOAST_TYPE.landscape));
+            if (arg1 == "成功")
+            {
+                Loom.QueueOnMainThread(() => UIViewSingleton<ToastManager>.Instance.Show("饲养位购买成功", TOAST_TYPE.landscape));
+            }
+            else
+            {
+                Loom.QueueOnMainThread(() => UIViewSingleton<ToastManager>.Instance.Show(arg1, TOAST_TYPE.landscape));
+            }
         }
 
         public override void onEatfodder(string arg1)
