@@ -202,7 +202,7 @@ namespace KBEngine
         }
         private void GetNewFriendInfos()
         {
-            if (FriendModel.All.Count > FriendInfos.Count)
+            if (FriendModel.All.Count > 0)
             {
                 ulong[] uids = GetFriendInfoDbidToArry(FriendInfos);
                 List<ulong> diffPetUUid = FriendDbid.Concat(uids).Except(FriendDbid.Intersect(uids)).ToList();
