@@ -201,9 +201,13 @@ public class AppMain : MonoSingleton<AppMain>
                 //不是公共的 私任何用户到达时都可以捕捉
                 if (StringExtension.IsNullOrEmpty(nearestPosStr))
                 {
-                    type = KBEngine.Pet.GetRandomPetType(UICache.petSelfInfo.PetXYZList);
-                    Debuger.LogFormat("抓捕私有!  type:{0}", type);
-                    ARSpotInfo arSpotInfo = new ARSpotInfo(nearestPosStr, type);
+                    ARSpotInfo arSpotInfo = null;
+                    if (KBEngine.Pet.GetPetsCount(UICache.petSelfInfo.PetXYZList) > 0)
+                    {
+                        type = KBEngine.Pet.GetRandomPetType(UICache.petSelfInfo.PetXYZList);
+                        Debuger.LogFormat("抓捕私有!  type:{0}", type);
+                        arSpotInfo = new ARSpotInfo(nearestPosStr, type);
+                    }
 
                     Debuger.LogFormat("Spot null:{0}   HideAndShow: {1}",
                      arSpotInfo == null, Time.time);

@@ -179,7 +179,7 @@ namespace KBEngine {
                     petMapInfo = arg1.Find( info => info.position == nearestPosStr );
 
                     ARSpotInfo spotInfo = null;
-                    if ( petMapInfo != null ) {
+                    if ( petMapInfo != null && GetPetsCount( petMapInfo.PetXYZList ) > 0 ) {
                         int randType = GetRandomPetType( petMapInfo.PetXYZList );
 
                         Debuger.LogFormat( "抓捕公共!  type:{0}, pos:{1}" , randType , nearestPosStr );
