@@ -299,17 +299,18 @@ public class GiveView : UIViewController
     private void iptEndChanged(string num)
     {
         string str = string.Empty;
+        int value;
         if (string.IsNullOrEmpty(num))
         {
             str = "输入框不能为空";
             iptField.text = "1";
         }
-        else if (int.Parse(num) == 0)
+        else if (!int.TryParse(num, out value) || value <= 0)
         {
             str = "不可为0";
             iptField.text = "1";
         }
-        else if (int.Parse(num) > itemModel.num)
+        else if (value > itemModel.num)
         {
             str = "输入值不可大于拥有值";
             iptField.text = itemModel.num.ToString();
