@@ -392,7 +392,10 @@ public class LandManager : MonoSingleton<LandManager>
         TMessage.AddListener<ShowSmallestGiveLandMsg>(ShowSmallestGiveLand);
         TMessage.AddListener<CreateLandModelMsg>(CreateLand);
         TMessage.AddListener<DeleteLandMsg>(DeleteLand);
-        objPools = new Utils.ObjPool<LandController>(landPrefab, transform);
+        if (objPools == null)
+        {
+            objPools = new Utils.ObjPool<LandController>(landPrefab, transform);
+        }
     }
 
     void OnDisable()
