@@ -63,7 +63,7 @@ public class LandModel : Model {
     public bool isEmpty { get { return itemID == 0; } }
     private LandSeedDesc landSeedDesc {
         get {
-            if (_landSeedDesc == null) {
+            if (_landSeedDesc == null || _landSeedDesc.ItemID != itemID) {
                 _landSeedDesc = GameService.data.landSeedDescList.Find(desc => desc.ItemID == itemID);
             }
             return _landSeedDesc;
@@ -185,6 +185,9 @@ public class LandModel : Model {
     #region override
     public void Refresh(LAND_INFO target, bool needNotify, NotifyViewType type = NotifyViewType.update) {
         landIndex = (int)target.ID;
+        if (landType != (int)target.LandType) {
+            _seedModel = null;
+        }
         landType = (int)target.LandType;
         itemID = (int)target.ItemType;
         Remainnumber = (int)target.UseNum;
@@ -206,6 +209,8 @@ public class LandModel : Model {
                     stealList[i] = UInt64.Parse(str);
                     ++i;
                 });
+        } else {
+            stealList = null;
         }
 
         if (needNotify) {
