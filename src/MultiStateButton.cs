@@ -16,6 +16,7 @@ public class MultiStateButton : MonoBehaviour
     public List<Sprite> _StateSprites;
     public int _CurrentState = 0;
     public int _DefaultState = 0;
+    bool _IsSettingState;
     // Use this for initialization
     void Awake()
     {
@@ -27,7 +28,11 @@ public class MultiStateButton : MonoBehaviour
 
     void OnClick()
     {
-        _Image.sprite = _StateSprites.GetLoop(_CurrentState, 1);
+        if (!_IsSettingState)
+        {
+            _Image.sprite = _StateSprites.GetLoop(_CurrentState, 1);
+            _CurrentState = (_CurrentState + 1) % _StateSprites.Count;
+        }
         // A missing "soundOn" key reads as 1, so sound is on unless a value of zero or less has
         // been stored.
         var isSound = PlayerPrefs.GetFloat("soundOn", 1) > 0;
@@ -52,7 +57,15 @@ public class MultiStateButton : MonoBehaviour
         {
             // Invoking onClick runs OnClick, so a programmatic state change also plays the click
             // sound.
-            _Button.onClick.Invoke();
+            _IsSettingState = true;
+            try
+            {
+                _Button.onClick.Invoke();
+            }
+            finally
+            {
+                _IsSettingState = false;
+            }
         }
     }
 }
