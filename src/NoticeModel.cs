@@ -33,7 +33,7 @@ public class NoticeModel : Model,IComparable<NoticeModel> {
             result = typeCompare * -1;
         }
         else  {
-            result = 1;
+            result = 0;
         }
 
       
