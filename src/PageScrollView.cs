@@ -37,6 +37,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         pageCount = itemList.Count / itemsInAPage;
         if (itemList.Count % itemsInAPage != 0)
             pageCount += 1;
+        pageProgressMap.Clear();
         if (itemList != null && itemList.Count != 0)
         {
             pageProgressMap.Add(0.0f);
@@ -65,7 +66,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     public void DeInit()
     {
         tmpProgress = srect.horizontalNormalizedPosition;
-        pageProgressMap = new List<float>() {0};
+        pageProgressMap = new List<float>();
         itemList.Clear();
     }
 
@@ -111,6 +112,8 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
         targetPos = pageProgressMap[idx];
         currPage = idx;
+        pageMoveStartTime = Time.time;
+        pageMoveProgress = 0.0f;
         Debuger.LogFormat("endDrag, targetPos:{0} page:{1}", targetPos, currPage);
     }
 
