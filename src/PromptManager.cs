@@ -151,6 +151,8 @@ public class PromptManager : MonoSingleton<PromptManager>
     {
         if (l_prefab == null) { Debuger.Log("L_prefab NULL!!!!"); }
         if (p_prefab == null) { Debuger.Log("P_prefab NULL!!!!"); }
+        if (l_objPool == null && l_prefab != null) { l_objPool = new ObjPool<PromptView>(l_prefab, l_root); }
+        if (p_objPool == null && p_prefab != null) { p_objPool = new ObjPool<PromptView>(p_prefab, p_root); }
         Debuger.LogFormat("L_Pool null:{0} P_pool null:{1}", l_objPool == null, p_objPool == null);
         PromptView view;
         if (type == PROMPT_TYPE.landscape)
