@@ -60,7 +60,7 @@ public class PushMessage : Model{
                         return _message;
                     }
                     _message = new List<string>(messageStr.Split('$'));
-                    _message.Remove(_message[_message.Count - 1]);          
+                    _message.RemoveAt(_message.Count - 1);          
                 }
                    
             }
