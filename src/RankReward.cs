@@ -116,6 +116,7 @@ public class RankAwardModel : CoreFramework.Model {
     public void Refresh(KBEngine.RANK_AWARD data) {
         Type = data.Type;
         AwardInfo = data.award;
+        _message = null; _ItemIdList = null; _ItemNumList = null; _rankTitle = null;
         NotifyChange(NotifyViewType.show);
     }
     //对奖励信息进行处理，提取奖励物品ID，数量，以及称号ID信息
@@ -124,7 +125,7 @@ public class RankAwardModel : CoreFramework.Model {
         get {
             if (_message == null) {
                 _message = new List<string>(AwardInfo.Split('$'));
-                _message.Remove(_message[_message.Count - 1]);
+                _message.RemoveAt(_message.Count - 1);
 
             }
             return _message;
