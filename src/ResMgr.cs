@@ -93,11 +93,12 @@ public class ResMgr : MonoSingleton<ResMgr>
         var srcTexture = resourceManager.LoadAsset<Texture2D>(abName, spriteName, out ab);
 
         Texture2D tempTexture = new Texture2D(2731, 1280, TextureFormat.ARGB32, false);
-        RenderTexture rt = new RenderTexture(2048, 2048, 24);
+        RenderTexture rt = RenderTexture.GetTemporary(2048, 2048, 24);
         Graphics.Blit(srcTexture, rt);
         RenderTexture.active = rt;
         tempTexture.ReadPixels(new Rect(0, 768f, 2048, 1280), 0, 0);
         RenderTexture.active = null;
+        RenderTexture.ReleaseTemporary(rt);
 
         var rotatedTexture = GameTool.rotateTexture(srcTexture, false);
 
