@@ -99,7 +99,8 @@ public class RoadBehaviour : CharBehaviour {
                 //在路径点转弯
                 //特殊处理生成的数据到达第二点的情况
                 int index = isReserve ? wayPoint - 1 : wayPoint + 1;
-                transform.DOLookAt( pathVecs[index] , 0.5f );
+                if ( index >= 0 && index < pathVecs.Length )
+                    transform.DOLookAt( pathVecs[index] , 0.5f );
             } ).OnStart( () => {
                 startTime = Time.time;
             } ).OnPause( () => {
@@ -135,6 +136,7 @@ public class RoadBehaviour : CharBehaviour {
     }
     public void Resume() {
         if ( currentState == WalkState.walk ) {
+            startTime = Time.time - aniElapsedTime;
             transform.DOGoto( aniElapsedTime , true );
 
         }
