@@ -181,6 +181,7 @@ public class RoadPoint {
         this.road = road;
         this.index = index;
         this.pos = pos;
+        roadPoins.RemoveAll(item => item.road == road && item.index == index);
         roadPoins.Add(this);
     }
     public static RoadPoint GetRoadPoint(int road,int index) {
