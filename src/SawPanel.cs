@@ -114,6 +114,7 @@ public class SawPanel : UIViewController
     }
     void sureBtnClick()
     {
+        if (seletProduct == null) return;
         var currentStock = ItemModel.All.Find(x =>
         {
             return x.itemId == seletProduct.itemId;
@@ -149,6 +150,7 @@ public class SawPanel : UIViewController
 
         seedItem=LandModel.list_seedModel(LandModel.currSelect.landType);
 
+        seletProduct = null;
         bool isFirstItemModel = true;
         for (int i=0;i< seedItemViews.Count;i++)
         {
