@@ -102,9 +102,18 @@ public class ShopEggView : UIViewControllerWithCloseBtn
             Debuger.Log("yifasong");
             SmsRetEgg ret = JsonUtility.FromJson<SmsRetEgg>(www.downloadHandler.text);
             Debuger.LogFormat("SmsRet:{0} time:{1}", www.downloadHandler.text, Time.time);
-            ToastManager.Instance.Show("发送短信成功请留意手机", TOAST_TYPE.landscape);
+            if (ret != null && ret.status == "ok")
+            {
+                ToastManager.Instance.Show("发送短信成功请留意手机", TOAST_TYPE.landscape);
+            }
+            else
+            {
+                ToastManager.Instance.Show(ret != null ? ret.msg : www.downloadHandler.text, TOAST_TYPE.landscape);
+                sentTime = 0;
+            }
             this.StartCoroutine(SetChangeTxte());
         }
+        www.Dispose();
     }
 
     IEnumerator ReqYanzhengCode()
@@ -151,6 +160,7 @@ public class ShopEggView : UIViewControllerWithCloseBtn
                 ToastManager.Instance.Show(ret.msg, TOAST_TYPE.landscape);
             }
         }
+        www.Dispose();
     }
     DateTime deadRankTimeLine
     {
@@ -252,7 +262,13 @@ public class ShopEggView : UIViewControllerWithCloseBtn
             return;
         }
 
-        if (float.Parse(num) < 2)
+        float value;
+        if (!float.TryParse(num, out value))
+        {
+            return;
+        }
+
+        if (value < 2)
         {
             SetSprite(BtnJianNum.image, btn_yellow);
             BtnJianNum.interactable = false;
@@ -280,14 +296,21 @@ public class ShopEggView : UIViewControllerWithCloseBtn
             return;
         }
 
-        numIpt.text = float.Parse(num).ToString("f2");
+        float value;
+        if (!float.TryParse(num, out value))
+        {
+            numIpt.text = "1";
+            return;
+        }
 
-        if (float.Parse(num) == 0.00f)
+        numIpt.text = value.ToString("f2");
+
+        if (value == 0.00f)
         {
             ToastManager.Instance.Show("数量不可为零", TOAST_TYPE.landscape);
             numIpt.text = "1";
         }
-        else if (float.Parse(num) < 2)
+        else if (value < 2)
         {
             SetSprite(BtnJianNum.image, btn_yellow);
             BtnJianNum.interactable = false;
