@@ -109,6 +109,7 @@ public class SpriteAnimation : MonoBehaviour
             catch (Exception e)
             {
                Debuger.Log(e.Message);
+               break;
             }
             yield return Utils.Yield.GetYieldForSeconds(durationPerFrame);
         }
@@ -139,9 +140,9 @@ public class SpriteAnimation : MonoBehaviour
     public void play()
     {
         if (isSingleType)
-            Play(defaultDrationPerFrame);
+            Play(durationPerFrame);
         else
-            Play(defaultAnimation,defaultDrationPerFrame);
+            Play(defaultAnimation,durationPerFrame);
     }
 
     /// <summary>
@@ -216,9 +217,9 @@ public class SpriteAnimation : MonoBehaviour
         if (autoPlay)
         {
             if (isSingleType)
-                Play(defaultDrationPerFrame);
+                Play(durationPerFrame);
             else
-                Play(defaultAnimation,defaultDrationPerFrame);
+                Play(defaultAnimation,durationPerFrame);
                }
     }
 
