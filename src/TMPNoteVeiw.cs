@@ -82,7 +82,9 @@ public class TMPNoteVeiw : UIViewController
     }
     void SetCharIndex(string str)
     {
-        ChareLeft = str.IndexOf("h")-1;
+        if (StringExtension.IsNullOrEmpty(Url))
+            return;
+        ChareLeft = str.IndexOf(Url)-1;
         ChareRight = ChareLeft + Url.Length;
         LeftPos = MonoSingleton<TestTextArea>.Instance.PrintPos(ChareLeft);
         RightPos = MonoSingleton<TestTextArea>.Instance.PrintPos(ChareRight);
