@@ -62,6 +62,7 @@ public class ToastView : CoreFramework.UIView
         yield return new WaitForSeconds(3.5f);
         bgImg.DOColor(new Color(1, 1, 1, 0), 1f).SetEase(Ease.InQuad);
         mTitle.DOColor(new Color(1, 1, 1, 0), 1f).SetEase(Ease.InQuad);
+        yield return new WaitForSeconds(1f);
         gameObject.SetActive(false);
     }
 
