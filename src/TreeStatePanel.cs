@@ -86,6 +86,7 @@ public class TreeStatePanel : UIViewController
         if (deadLineTimeStamp == 0)
         {
             timeRemainText.text = "0";
+            witherTimeRemainText.text = "0";
             return;
         }
             
