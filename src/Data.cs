@@ -144,6 +144,7 @@ public class Data
 			WWW www = new WWW(jsonFilePath);
 			while (!www.isDone) { }
 			text = www.text;
+			www.Dispose();
 
 			Debuger.LogFormat("finish load, jsonFilePath:{0} \ntext:{1}", jsonFilePath, text);
 		}

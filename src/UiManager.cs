@@ -86,7 +86,7 @@ public class UiManager : MonoSingleton<UiManager>
         }
         else
         {
-            filePath = Util.DataPath + "GameData/SensitiveWords1.txt";
+            filePath = "file:///" + Util.DataPath + "GameData/SensitiveWords1.txt";
         }
         Debuger.LogFormat("Sensi file path : {0} exist:{1}", filePath, System.IO.File.Exists(filePath));
 
@@ -101,6 +101,7 @@ public class UiManager : MonoSingleton<UiManager>
         {
             Debuger.Log("www null");
         }
+        www.Dispose();
 
     }
 

@@ -26,18 +26,19 @@ namespace UnityEngine
     }
 
     // Fetches on construction; a file:// URL or a plain path is read from disk.
-    public class WWW
+    public class WWW : IDisposable
     {
         public byte[] bytes { get; }
         public string error { get; }
         public bool isDone => true;
         public string text => bytes == null ? "" : Encoding.UTF8.GetString(bytes);
+        public void Dispose() { }
 
         public WWW(string url)
         {
             if (url.StartsWith("file://") || !url.Contains("://"))
             {
-                string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
+                string path = url.StartsWith("file://") ? Uri.UnescapeDataString(url.Substring("file://".Length)) : url; // file:////x is read as //x
                 Debug.Log("[Web] FILE " + path);
                 if (File.Exists(path)) bytes = File.ReadAllBytes(path); else error = "Cannot open file " + path;
                 return;
