@@ -17,7 +17,7 @@ public class UniWebViewManager : UIViewController
 
     protected override void Start()
     {
-        base.Awake();
+        base.Start();
         this.InitUniWebView();
     }
 
