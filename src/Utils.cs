@@ -337,8 +337,8 @@ public static class Utils
 
     public static List<FileInfo> GetAllFilesInDirectory(string strDirectory)
     {
-        // Collects the files directly in strDirectory, then the files directly inside each of its
-        // subdirectories.
+        // Collects the files directly in strDirectory, then the files inside each of its
+        // subdirectories at every depth.
         List<FileInfo> totalFiles = new List<FileInfo>();
         DirectoryInfo diName = new DirectoryInfo(strDirectory);
         DirectoryInfo[] arrDirectory = diName.GetDirectories();
@@ -360,7 +360,10 @@ public static class Utils
             {
                 totalFiles.AddRange(arrFileChild);
             }
-            GetAllFilesInDirectory(dirItem.FullName);
+            foreach (DirectoryInfo subDirItem in arrDirectoryChild)
+            {
+                totalFiles.AddRange(GetAllFilesInDirectory(subDirItem.FullName));
+            }
         }
         return totalFiles;
     }
