@@ -254,6 +254,12 @@ public class VersionManager : UIViewController
             {
             if (uwr.isNetworkError || uwr.isHttpError)
             {
+                downloading = false;
+                Debuger.LogFormat("download error:{0}", uwr.error);
+                EntryPromptManager.Instance.Show(CONST.TIP_NETWORKERROR, () =>
+                {
+                    DownloadVersion(url, filename);
+                });
             }
             else
             {
