@@ -345,6 +345,7 @@ public class WarehouseView : UIViewController {
                 _scrolls.Add(farmItemParent.parent.parent.GetComponent<ScrollRect>());
                 _scrolls.Add(propItemParent.parent.parent.GetComponent<ScrollRect>());
                 _scrolls.Add(skinItemParent.parent.parent.GetComponent<ScrollRect>());
+                _scrolls.Add(fruitItemParent.parent.parent.GetComponent<ScrollRect>());
             }
             return _scrolls;
         }
