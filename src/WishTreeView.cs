@@ -73,6 +73,7 @@ public class WishTreeView : UIViewControllerWithCloseBtn
             for (int i = 0; i < wishTreeModels.Count; i++)
             {
                 Debuger.LogFormat("wishTreeModels.id={0}", wishTreeModels[i].id);
+                wishTreeModels[i].isLight = false;
                 if (PlayerPrefs.GetInt("wishId" + UserInfo.instance.dbid) == i)
                 {
                     Debuger.Log("wishStartId=" + i);
