@@ -120,8 +120,10 @@ public class YoyoAnimView : MonoBehaviour
             isSpin = true;
             angle = 0;
         }
-        // PlayAll starts every DOTween tween, not just these three.
-        DOTween.PlayAll();
+        // Only these three tweens are started.
+        if (tw1 != null) tw1.Play();
+        if (tw2 != null) tw2.Play();
+        if (tw3 != null) tw3.Play();
     }
 
     void FixedUpdate()
@@ -134,6 +136,7 @@ public class YoyoAnimView : MonoBehaviour
         KillTween(tw1);
         KillTween(tw2);
         KillTween(tw3);
+        tw1 = tw2 = tw3 = null;
     }
 
     public void Pause()

@@ -107,6 +107,8 @@ namespace DG.Tweening
             if (complete) t.Complete(true);
             t.killed = true;
         }
+
+        public static Tweener Play(this Tweener t) { t.playing = true; return t; }
     }
 
     public static class DOTween
