@@ -11,6 +11,7 @@ public class ZlgsBtnIconCrtlView : UIViewController
     public GameObject zlwy1;
     public GameObject zlwy2;
     public SpriteClickListener zlgsBtn;
+    private Coroutine changeIconRoutine;
     protected override void OnEnable()
     {
         zlgsBtn.OnSpriteClick += OnClickZlgs;
@@ -49,7 +50,11 @@ public class ZlgsBtnIconCrtlView : UIViewController
     }
     public void ShowContent(ShowMainViewMsg msg)
     {
-        StartCoroutine(ChangeIcon());
+        if (changeIconRoutine != null)
+        {
+            StopCoroutine(changeIconRoutine);
+        }
+        changeIconRoutine = StartCoroutine(ChangeIcon());
         Show();
     }
     public void HideContent(ShowFriendFarmMsg msg)
