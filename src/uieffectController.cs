@@ -45,6 +45,10 @@ public class uieffectController : MonoBehaviour {
     public void CloseTween()
     {
         Debuger.Log("CloseTween");
+        if (isOpen)
+        {
+            transform.rectTransform().localPosition = transpos;
+        }
         isOpen = false;
         StopAllCoroutines();
         uTweenPosition.enabled = false;
