@@ -47,11 +47,11 @@ public class JsonUtils
             // The split is at commas outside nested brackets and strings: [{"x":1},{"y":2}] is
             // stripped to {"x":1},{"y":2}, the comma is found at 7, {"x":1} is taken and 8
             // characters removed, leaving {"y":2}.
-            int type = IndexOfTopLevelComma(json);
-            if (type != -1)
+            int comma = IndexOfTopLevelComma(json);
+            if (comma != -1)
             {
-                myList.Add(json.Substring(0, type));
-                json = json.Remove(0, type + 1);
+                myList.Add(json.Substring(0, comma));
+                json = json.Remove(0, comma + 1);
             }
             else
             {
