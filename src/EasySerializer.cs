@@ -77,7 +77,7 @@ public class EasySerializer
         binaryFormatter.Binder = new VersionDeserializationBinder();
         object returnObject = null;
         try {
-            returnObject = (object)binaryFormatter.Deserialize (openFileStream);
+            returnObject = binaryFormatter.Deserialize (openFileStream);
         }
         finally {
             openFileStream.Close ();
