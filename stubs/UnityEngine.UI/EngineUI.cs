@@ -60,8 +60,7 @@ namespace UnityEngine
         // taken at the rect's depth in front of the camera.
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
-            Vector3 w = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
-            if (cam) w = cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, Vector3.Dot(rect.position - cam.transform.position, cam.transform.forward)));
+            ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out Vector3 w);
             localPoint = rect.InverseTransformPoint(w);
             return true;
         }
