@@ -69,7 +69,7 @@ public class FenceBehaviour : CharBehaviour {
     public override void Stop() {
         wandering = false;
         if ( moveTweener != null ) {
-            if ( moveTweener != null ) moveTweener.Kill( false );
+            moveTweener.Kill( false );
         }
         transform.DOKill( false );
         StopAllCoroutines();
