@@ -11,20 +11,15 @@ public class ExchangeTankView : UIViewController
     protected override void OnEnable()
     {
         this.UpdateShow();
-        AddButtonListener(confirmBtn, OnHideClicked);
-        AddButtonListener(cancelBtn, OnHideClicked);
+        AddButtonListener(confirmBtn, Hide);
+        AddButtonListener(cancelBtn, Hide);
     
     }
     protected override void OnDisable()
     {
-        RemoveButtonListener(confirmBtn, OnHideClicked);
-        RemoveButtonListener(cancelBtn, OnHideClicked);
+        RemoveButtonListener(confirmBtn, Hide);
+        RemoveButtonListener(cancelBtn, Hide);
         
-    }
-
-    private void OnHideClicked()
-    {
-        Hide();
     }
 
     public void UpdateShow()
