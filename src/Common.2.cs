@@ -383,7 +383,7 @@ public class Common
             var addr = informtationJavaObject.GetRawObject();
             if (addr != IntPtr.Zero)
             {
-                byte[] bytes = AndroidJNIHelper.ConvertFromJNIArray<byte[]>(informtationJavaObject.GetRawObject());
+                byte[] bytes = AndroidJNIHelper.ConvertFromJNIArray<byte[]>(addr);
                 onDone(Common.Decrypt(bytes, secret));
             }
             informtationJavaObject.Dispose();
