@@ -273,6 +273,7 @@ public class Data
 			guestAccount,
 			userAccount, userPassword, rememberPwd, autoLogin
 			);
+		data.buildTimeStr = buildTimeStr;
 		string json = UnityEngine.JsonUtility.ToJson(data);
 		File.WriteAllText(CONST.USER_FILE_PATH, json);
 	}
@@ -282,6 +283,9 @@ public class Data
 	public static void SaveBuildTime(string buildTimeStr)
 	{
 		var data = new UserData(buildTimeStr);
+		if (File.Exists(CONST.USER_FILE_PATH))
+			JsonUtility.FromJsonOverwrite(File.ReadAllText(CONST.USER_FILE_PATH), data);
+		data.buildTimeStr = buildTimeStr;
 		string json = JsonUtility.ToJson(data);
 		File.WriteAllText(CONST.USER_FILE_PATH, json);
 	}

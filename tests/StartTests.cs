@@ -74,4 +74,18 @@ public class StartTests
         Game.Do("click guestBtn", "wait 0.5");
         Assert.True(Game.Sent("Loginapp.login [\"" + guest + "\"]"));
     }
+
+    [Fact]
+    public void TheUserFileKeepsTheAccountAndTheBuildTimeWhicheverIsSavedLast()
+    {
+        Game.Start();
+        Game.Login();
+        Data.SaveBuildTime("20261201");
+        Game.Start(keepData: true);
+        Assert.Equal("13800000001", GameService.data.userAccount);
+        Assert.Equal("20261201", GameService.data.buildTimeStr);
+        Game.Login();
+        Game.Start(keepData: true);
+        Assert.Equal("20261201", GameService.data.buildTimeStr);
+    }
 }
