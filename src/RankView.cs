@@ -227,6 +227,11 @@ public class RankView : UIViewControllerWithCloseBtn
             var item = PetAward_objPool.GetElement(false);
             item.UpdateInfo(info, RankDefaultTab.pet, RankModel.isDoubleWeek);
         });
+        GameService.data.rankCoinDescsList.ForEach(info =>
+        {
+            var item = CoinAward_objPool.GetElement(false);
+            item.UpdateInfo(info, RankDefaultTab.coin, RankModel.isDoubleWeek);
+        });
         GameService.data.rankEcoinDescsList.ForEach(info =>
         {
             var item = EcoinAward_objPool.GetElement(false);

@@ -34,6 +34,8 @@ public class RankTests
         Assert.Contains("RankRecordView/nice: \"暂无记录\"", Game.Screen);
         Game.Do("click tog_total");
         Assert.Contains("coinPage/mine/txt_RankNum: \"4\"", Game.Screen);
+        Game.Do("click tog_award");
+        Assert.Contains("coinPage/award/scroll/coinAwardParent/RankAwardPrefab(Clone)/txt_get: \"100000以上\"", Game.Screen);
     }
 
     [Fact]
