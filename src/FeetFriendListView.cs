@@ -172,7 +172,7 @@ public class FeetFriendListView : UIViewController
                     leftBtn.gameObject.SetActive(true);
                 }
 
-                if (pageScrollView.currPage == pageScrollView.pageCount)
+                if (pageScrollView.currPage == pageScrollView.pageCount - 1)
                 {
                     rightBtn.gameObject.SetActive(false);
                 }

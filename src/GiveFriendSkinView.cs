@@ -143,7 +143,7 @@ public class GiveFriendSkinView : UIViewController
 				{
 					leftBtn.gameObject.SetActive(true);
 				}
-				if (pageScrollView.currPage == pageScrollView.pageCount)
+				if (pageScrollView.currPage == pageScrollView.pageCount - 1)
 				{
 					rightBtn.gameObject.SetActive(false);
 				}

@@ -41,9 +41,9 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         if (itemList != null && itemList.Count != 0)
         {
             pageProgressMap.Add(0.0f);
-            for (float i = 1; i <= pageCount; i++)
+            for (float i = 1; i < pageCount; i++)
             {
-                pageProgressMap.Add(i / pageCount);
+                pageProgressMap.Add(i / (pageCount - 1));
             }
         }
 
@@ -136,7 +136,7 @@ public class PageScrollView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         Debug.Log("rightbtn");
         pageMoveStartTime = Time.time;
         pageMoveProgress = 0.0f;
-        currPage = Mathf.Clamp(currPage + 1, 0, pageCount);
+        currPage = Mathf.Clamp(currPage + 1, 0, pageCount - 1);
         targetPos = pageProgressMap[currPage];
         Debuger.LogFormat("RBtn currPage:{0} targetPos:{1} pagecount:{2} itemCount:{3} itemsInPage:{4}", currPage,
             targetPos, pageCount, itemList.Count, itemsInAPage);

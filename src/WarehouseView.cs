@@ -392,7 +392,7 @@ public class WarehouseView : UIViewController {
                     leftBtn.gameObject.SetActive(true);
                 }
 
-                if (pageScrollView.currPage == pageScrollView.pageCount) {
+                if (pageScrollView.currPage == pageScrollView.pageCount - 1) {
                     rightBtn.gameObject.SetActive(false);
                 }
                 else {

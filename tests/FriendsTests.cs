@@ -153,4 +153,14 @@ public class FriendsTests
         if (id == "9") Game.Do("server Friends.onAddFriend [\"申请成功\", " + Friend(9, "小郑", 0) + "]", "wait 0.2");
         Assert.Contains(answer, Game.Screen);
     }
+
+    [Fact]
+    public void TheListsRightArrowTurnsToTheLastPageInOneStep()
+    {
+        OpenPanel();
+        OpenList(Array.ConvertAll(new[] { 2, 3, 4, 5, 6, 8, 9 }, dbid => Friend(dbid, "友" + dbid, 1)));
+        Game.Do("click friendListView/rightBtn", "wait 1");
+        Assert.Contains("friendListView/leftBtn: button", Game.Screen);
+        Assert.DoesNotContain("friendListView/rightBtn", Game.Screen);
+    }
 }
