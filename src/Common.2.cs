@@ -8,6 +8,7 @@
  * one-at-a-time coroutine that looks up the player's country code.
  */
 using DG.Tweening;
+using LitJson;
 using LuaFramework;
 using System;
 using System.Collections;
@@ -331,7 +332,7 @@ public class Common
         var configString = Common.GetPersistConfigString(configName);
         if (!string.IsNullOrEmpty(configString))
         {
-            return JsonUtility.FromJson<object>(configString);
+            return JsonMapper.ToObject(configString);
         }
         return null;
     }
@@ -347,20 +348,20 @@ public class Common
             var configString = Common.GetResourceConfigString(Common.GetPlatformConfigName(configName)+"_"+channel);
             if (!string.IsNullOrEmpty(configString))
             {
-                return JsonUtility.FromJson<object>(configString);
+                return JsonMapper.ToObject(configString);
             }
         }
         var configString_1 = Common.GetResourceConfigString(Common.GetPlatformConfigName(configName));
         if (!string.IsNullOrEmpty(configString_1))
         {
-            return JsonUtility.FromJson<object>(configString_1);
+            return JsonMapper.ToObject(configString_1);
         }
         if (string.IsNullOrEmpty(configString_1))
         {
             configString_1 = Common.GetResourceConfigString(configName);
             if (!string.IsNullOrEmpty(configString_1))
             {
-                return JsonUtility.FromJson<object>(configString_1);
+                return JsonMapper.ToObject(configString_1);
             }
         }
         return null;
