@@ -96,8 +96,8 @@ public static class IOUtil
 
     public static void WriteULong(FileStream outs, ulong value)
     {
-        // Passes false, so the ulong is written in host byte order, unlike WriteUInt32.
-        WriteBytes(outs, BitConverter.GetBytes(value), false);
+        // Most-significant byte first, as WriteUInt32 writes and ReadUInt64 reads.
+        WriteBytes(outs, BitConverter.GetBytes(value), true);
     }
 
     public static void WriteString(FileStream outs, string value, bool reverse = false)
