@@ -66,8 +66,8 @@ public class CommonMsgItem : UIViewController
                 AppendRow(result);
                 Debuger.Log(left);
             }
-            AppendRow(left);
             AppendCurlyBraces(ref left);
+            AppendRow(left);
             Debuger.Log(left);
         }
         else
