@@ -37,4 +37,20 @@ public class FrameworkTests
         Assert.Equal(new[] { "late" }, calls);
         TMessage.RemoveListener(late);
     }
+
+    [Fact]
+    public void ASavedConfigLoadsBackWithItsValues()
+    {
+        Game.Start();
+        Common.SavePersistConfig("shop", "{\"version\":3}");
+        Assert.Equal(3, (int)((LitJson.JsonData)Common.LoadConfig("shop", true, false))["version"]);
+    }
+
+    [Fact]
+    public void AULongWrittenToAFileReadsBackTheSame()
+    {
+        string path = System.IO.Path.GetTempFileName();
+        using (var file = System.IO.File.OpenWrite(path)) IOUtil.WriteULong(file, 0x0102030405060708);
+        using (var file = System.IO.File.OpenRead(path)) Assert.Equal(0x0102030405060708UL, IOUtil.ReadUInt64(file));
+    }
 }
